@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class QuestWall : MonoBehaviour {
+    public int key;
+
+    void Awake () {
+    }
+
+    void FixedUpdate () {
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class Exotic1Win : Dialogue
+{
+    public override IEnumerator Run()
+    {
+        music("Attitude");
+        bg("Studio");
+
+        say("");
+        yield return null;
+
+        spr("Aya_surprised");
+        say("Blurgh!");
+        yield return null;
+
+        spr("Aya_bah");
+        say("Bah, who cares about a joke tournament like this?");
+        yield return null;
+
+        spr("Aya_win");
+        say("I wasn't even trying! See ya in the REAL tournaments!");
+        yield return null;
+
+        spr("CoolGuy_eh");
+        say("What a sore loser.");
+        yield return null;
+
+        spr("A_idle");
+        say("What a cool player.");
+        yield return null;
+
+        spr("B_smileblush");
+        say("What a cutie.");
+        yield return null;
+
+        spr("C_win");
+        say("I want to fight her!");
+        yield return null;
+
+        spr("D_idle");
+        say("Let's go home, I can already feel her show-stealing effect wearing off!");
+        yield return null;
+
+        Progress.Add("MinorWins", 1);
+        fadeout();
+        sleep();
+    }
+}
