@@ -97,7 +97,7 @@ public class QuestUpdate : MonoBehaviour
 
 			player.transform.position = new Vector3(playerX, -27, playerY);
 			player.transform.localEulerAngles = new Vector3(0, (direction * 90), 0);
-			bkgSprite.SetGfxFrame(currentBkg);
+			bkgSprite.SetGfxFrame(currentBkg,false,false,true);
 
 			for(int y = 0; y < 90; y++)
 			{
@@ -722,7 +722,7 @@ public class QuestUpdate : MonoBehaviour
 			{
 				currentBkg++;
 				if(currentBkg > 7) { currentBkg = 0; }
-				bkgSprite.SetGfxFrame(currentBkg);
+				bkgSprite.SetGfxFrame(currentBkg,false,false,true);
 			}
 
 			//---QUIT---
@@ -784,7 +784,7 @@ public class QuestUpdate : MonoBehaviour
 			{
 				if(heldSprite[i] != null)
 				{
-					heldSprite[i].SetGfxFrame(itm.item[held[i]].gfx);
+					heldSprite[i].SetGfxFrame(itm.item[held[i]].gfx,false,false,true);
 					heldSprite[i].gameObject.layer = 0;
 				}
 			}
@@ -918,8 +918,8 @@ public class QuestUpdate : MonoBehaviour
 			}
 		}
 		
-		if(tempBool) { meldWindowSprite.SetGfxFrame(1); }
-		else { meldWindowSprite.SetGfxFrame(0); }
+		if(tempBool) { meldWindowSprite.SetGfxFrame(1,false,false,true); }
+		else { meldWindowSprite.SetGfxFrame(0,false,false,true); }
 
 		heldMarker.gameObject.layer = 8;
 		if(marker > -1)

@@ -2396,7 +2396,7 @@ public class BattleUpdate : MonoBehaviour {
 						for (int j = 0; j < boardY; j++) {
 							for (int k = 0; k < boardX; k++) {
 								if (cardOwner [k, j] == -1 && cardKnow [k, j].safe [turn] == false && cardType [k, j] != 2) {
-									if (sp.safePlacement == SpecialData.Placement.anywhere) {
+									if (sp.safePlacement == SpecialData.Placement.any) {
 										cardList [cardListMax, 0] = k;
 										cardList [cardListMax, 1] = j;
 										cardListMax++;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CardData : MonoBehaviour {
+	public int x;
+	public int y;
+}
