@@ -16,7 +16,7 @@ public static class Utility {
 	public static string TranslateName(string name) {
 		switch (name) {
 			case "A": return "Alf";
-			case "B": return "Bees";
+			case "B": return "Bee";
 			case "C": return "Z";
 			case "D": return "Dea";
 			case "ParrotD": return "Dea";
