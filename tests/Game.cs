@@ -67,7 +67,7 @@ public abstract class Game : IDisposable {
 		Add<Campaign>("Campaign", ("fader", Add<Image>("Fader")), ("sprite", Add<RawImage>("Sprite")), ("backdrop", Add<RawImage>("Backdrop")),
 			("backdropFader", Add<Image>("BackdropFader")), ("text", Add<Text>("Text")), ("godText", Add<Text>("GodText")),
 			("nameText", Add<Text>("Name")), ("thinkFader", Add<Image>("Think")), ("tapInput", tap), ("choiceInput", choices),
-			("nullTexture", new Texture2D { name = "null" }), ("textSources", sources), ("pauseMenu", pause),
+			("nullTexture", new Texture { name = "null" }), ("textSources", sources), ("pauseMenu", pause),
 			("measureFont", new Font()), ("battleDatabase", Database()));
 	}
 

@@ -6,7 +6,6 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Texture : Object { public int width = 1, height = 1; }
-	public class Texture2D : Texture { }
 	public class AudioClip : Object { public float length = 1f; }
 
 	public class Material : Object {
@@ -14,7 +13,6 @@ namespace UnityEngine {
 		public Texture mainTexture;
 		public Material() { name = "Material"; }
 		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; foreach (var kv in source.colors) colors[kv.Key] = kv.Value; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string property, Color c) { colors[property] = c; }
 		public Color GetColor(string property) { return colors.TryGetValue(property, out var c) ? c : Color.white; }
 	}
@@ -111,12 +109,10 @@ namespace UnityEngine {
 	public struct Ray {
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 	public struct RaycastHit {
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 
 	public class Collider : Component {
@@ -154,7 +150,7 @@ namespace UnityEngine {
 			foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy))
 				foreach (var c in g.components.OfType<Collider>().Where(c => c.enabled))
 					if (c.Hit(ray, out var dist) && dist <= maxDistance)
-						hits.Add(new RaycastHit { collider = c, distance = dist, point = ray.GetPoint(dist) });
+						hits.Add(new RaycastHit { collider = c, distance = dist });
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity) {

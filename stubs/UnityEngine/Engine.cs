@@ -99,6 +99,7 @@ namespace UnityEngine {
 				return;
 			}
 			c.done = true;
+			foreach (var parent in coroutines.Where(p => p.waitFor == c && !p.done).ToList()) Advance(parent);
 		}
 
 		internal static void Awaken(MonoBehaviour m) {
@@ -183,10 +184,10 @@ namespace UnityEngine {
 	public static class Resources {
 		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		public static Object Load(string path) {
-			return Load(path, path.StartsWith("Sound/") || path.StartsWith("Music/") ? typeof(AudioClip) : typeof(Texture2D));
+			return Load(path, path.StartsWith("Sound/") || path.StartsWith("Music/") ? typeof(AudioClip) : typeof(Texture));
 		}
 		public static T Load<T>(string path) where T : Object {
-			return Load(path, typeof(T) == typeof(Texture) ? typeof(Texture2D) : typeof(T)) as T;
+			return Load(path, typeof(T)) as T;
 		}
 		static Object Load(string path, Type type) {
 			if (!assets.TryGetValue(path + ":" + type.Name, out var a)) {

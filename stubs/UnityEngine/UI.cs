@@ -5,7 +5,6 @@ namespace UnityEngine.UI {
 	}
 	public class Text : Graphic {
 		public string text = "";
-		public Font font;
 	}
 	public class Image : Graphic { }
 	public class RawImage : Graphic {
