@@ -11,14 +11,11 @@ public class Tournament : MonoBehaviour {
 	private bool leaving;
 	private int tapFrame = -1;
 
-	private void Start() {
+	private void Awake() {
 		data = Current;
-		if(data == null) {
-			Debug.Log("No tournament running.");
-			leaving = true;
-			SceneManager.LoadScene("Title");
-			return;
-		}
+	}
+
+	private void Start() {
 		show();
 	}
 
@@ -28,7 +25,7 @@ public class Tournament : MonoBehaviour {
 	}
 
 	public void Tap() {
-		if(leaving || data == null || tapFrame == Time.frameCount)
+		if(leaving || tapFrame == Time.frameCount)
 			return;
 		tapFrame = Time.frameCount;
 		if(data.Finished) {
@@ -61,19 +58,14 @@ public class Tournament : MonoBehaviour {
 
 	private void finish() {
 		leaving = true;
-		award(data.Competitors[data.Champion], data.WinnerPoints);
-		award(data.Competitors[data.RunnerUp], data.RunnerupPoints);
+		Progress.QueueQP(data.Competitors[data.Champion].Name, data.WinnerPoints);
+		Progress.QueueQP(data.Competitors[data.RunnerUp].Name, data.RunnerupPoints);
 		if(!data.Quick)
 			Progress.Set("Dialogue", data.Competitors[data.Champion].Human ? data.Win : data.Lose);
 		Progress.Save();
 		Utility.MainData.Clear();
 		Current = null;
 		SceneManager.LoadScene(data.Quick ? "QuickTournament" : "Story");
-	}
-
-	private void award(Data.Competitor competitor, int points) {
-		if(competitor.Standing != null)
-			Progress.QueueQP(competitor.Name, points);
 	}
 
 	private void show() {
@@ -201,21 +193,14 @@ public class Tournament : MonoBehaviour {
 					float s = 1f + (Level == 1 ? 0 : Level == 0 ? 1 : 2);
 					if(AI > 0 && (AI & 0x10) != 0)
 						s += 2f;
-					Standings.Entry entry = Standing;
-					return s + (entry != null ? Mathf.Max(0, entry.Points) / 100f : 0f);
+					return s + Mathf.Max(0, Standing.Points) / 100f;
 				}
 			}
 
-			public Standings.Entry Standing {
-				get {
-					if(Progress.Standings == null)
-						Progress.Load();
-					var entries = Progress.Standings.Entries;
-					return Character >= 0 && Character < entries.Count ? entries[Character] : null;
-				}
-			}
+			// a BattleDatabase character's index is its place in the standings
+			public Standings.Entry Standing { get { return Progress.Standings.Entries[Character]; } }
 
-			public string Name { get { Standings.Entry entry = Standing; return entry != null ? entry.Name : "#" + Character; } }
+			public string Name { get { return Standing.Name; } }
 
 			public string DisplayName { get { return Utility.TranslateName(Name); } }
 		}
