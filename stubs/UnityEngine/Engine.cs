@@ -25,7 +25,7 @@ namespace UnityEngine {
 		// Destroys every object, kept ones too, and forgets queued work: a fresh start for a test or a run.
 		public static void Reset() {
 			foreach (var g in objects.ToList()) Remove(g);
-			objects.Clear(); coroutines.Clear(); destroys.Clear(); pendingAwake.Clear();
+			coroutines.Clear(); destroys.Clear(); pendingAwake.Clear();
 			sceneToLoad = null; SceneName = null; Time.frameCount = 0; Input.Clear();
 		}
 
@@ -48,17 +48,18 @@ namespace UnityEngine {
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
 		public static void Frame() {
-			foreach (var m in Behaviours().Where(m => !m.started).ToList()) {
+			var behaviours = objects.Where(g => !g.destroyed).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+			foreach (var m in behaviours.Where(m => !m.started)) {
 				if (m.destroyed || !m.isActiveAndEnabled) continue;
 				m.started = true;
 				var r = Call(m, "Start");
 				if (r is IEnumerator e) m.StartCoroutine(e);
 			}
-			foreach (var m in Behaviours()) if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "FixedUpdate");
-			foreach (var m in Behaviours()) if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "Update");
+			foreach (var m in behaviours) if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "FixedUpdate");
+			foreach (var m in behaviours) if (m.started && m.isActiveAndEnabled && !m.destroyed) Call(m, "Update");
 			Time.time += Time.deltaTime;
 			foreach (var c in coroutines.ToList()) {
-				if (c.done || c.owner.destroyed) { c.done = true; continue; }
+				if (c.done) continue;
 				if (c.lastFrame == Time.frameCount || (c.waitFor != null && !c.waitFor.done)) continue;
 				if (c.waitUntil > Time.time + 1e-4f) continue;
 				Advance(c);
@@ -75,10 +76,6 @@ namespace UnityEngine {
 				sceneToLoad = null;
 				LoadScene(s);
 			}
-		}
-
-		static List<MonoBehaviour> Behaviours() {
-			return objects.Where(g => !g.destroyed).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 		}
 
 		internal static void Advance(Coroutine c) {
