@@ -58,6 +58,17 @@ public class StandingsTests : Game {
 }
 
 public class CampaignTests : Game {
+	[Fact]
+	public void ANewGamePlaysTheBeginningToTheCharacterSelect() {
+		player.Start();
+		Do("tap", "press NewGame");
+		var screens = new List<string>();
+		Assert.Equal("Character", PlayStory(0, screens.Add));
+		Assert.Contains(screens, s => s.Contains("text Name: Friend") && s.Contains("text Text: Attention, freeloaders."));
+		Assert.Contains(screens, s => s.Contains("image Portrait: C_woof") && s.Contains("image Backdrop: Home"));
+		Assert.Equal("BeginningPart2", Progress.String("Dialogue"));
+	}
+
 	[Theory]
 	[InlineData(0, "All right... Here I go!", "ParrotD")]
 	[InlineData(1, "No... It's too scary. And probably dangerous.", "D")]
@@ -65,20 +76,113 @@ public class CampaignTests : Game {
 		Progress.Set("Character", "D");
 		Progress.Set("Dialogue", "GeneusCorp");
 		Engine.LoadScene("Story");
-		var said = new List<string>();
-		var names = new List<string>();
-		Assert.Equal("Almanac", PlayStory(choice, t => {
-			said.Add(t);
-			names.Add(Engine.Objects.First(g => g.name == "Name").GetComponent<Text>().text);
-		}));
-		Assert.Contains(line, said.Select(s => s.Replace("\n", " ")));
-		Assert.Contains("Dea", names);
+		var screens = new List<string>();
+		Assert.Equal("Almanac", PlayStory(choice, screens.Add));
+		Assert.Contains(screens, s => s.Replace("\n    ", " ").Contains("text Text: " + line));
+		Assert.Contains(screens, s => s.Contains("text Name: Dea"));
 		Assert.Equal(character, Progress.String("Character"));
 		Assert.Equal("Almanac", Progress.String("Dialogue"));
+	}
+
+	[Fact]
+	public void APickedCharacterIsSavedAndTheStoryGoesOnToTheAlmanac() {
+		Progress.Set("Dialogue", "BeginningPart2");
+		Engine.LoadScene("Character");
+		var look = Do("frames 1", "press SelectB", "press Inspect 1");
+		Assert.Contains("Bee (picked)", look);
+		Assert.Contains("Next", look);
+		Assert.Contains("text Skill 2: " + Find<BattleDatabase>().character[1].special1.name, look);
+		Assert.Contains("scene Story", Do("press HideInspect", "press Done", "frames 1"));
+		Progress.Load();
+		Assert.Equal("B", Progress.String("Character"));
+		Assert.Equal(new[] { 0, 1 }, new[] { Progress.Int("Line"), Progress.Int("Heart") });
+		Assert.Equal("Almanac", PlayStory(0));
+		Assert.Equal("Almanac", Progress.String("Dialogue"));
+	}
+
+	[Theory]
+	[InlineData("A", "Credits")]
+	[InlineData("ParrotD", "Credits2")]
+	public void ASaveAtTheEndingReachesTheCredits(string character, string credits) {
+		Progress.Set("Character", character);
+		Progress.Set("Dialogue", "Ending");
+		Progress.Set("Major6Result", 10);
+		Progress.Save();
+		Restart();
+		player.Start();
+		Do("tap", "press Continue");
+		Assert.Equal(credits, PlayStory(0));
+	}
+}
+
+public class AlmanacTests : Game {
+	string WaitForQuestion() {
+		for (int i = 0; i < 1000 && !Shown("Question"); i++) player.Do("frames 1");
+		return player.Look();
+	}
+
+	[Fact]
+	public void DaysPassADeclinedEventIsSkippedAndAnAttendedOneStartsItsDialogue() {
+		Progress.Set("Character", "A");
+		Progress.Set("Dialogue", "Almanac");
+		Progress.Set("Date", 6);
+		Engine.LoadScene("Almanac");
+		var look = WaitForQuestion();
+		Assert.Contains("text Prompt: Attend event?", look);
+		Assert.Contains("Question, Yes, No", look);
+		Assert.Contains("text Score: 1st / 215p", look);
+		Assert.Contains("text Name: ????", look);
+		Assert.Contains("text Name: Alf", look);
+		Assert.Contains("Unranked", look);
+		player.Do("press Answer false");
+		look = WaitForQuestion();
+		Assert.Contains("text Prompt: Attend event!", look);
+		Assert.DoesNotContain("Yes, No", look);
+		Assert.Equal(9, Progress.Int("Date"));
+		Assert.Contains("text Score: 3rd / 130p", look);	// day 8's points to Saturnus
+		player.Do("press Answer true");
+		for (int i = 0; i < 100 && Engine.SceneName == "Almanac"; i++) player.Do("frames 1");
+		Assert.Equal("Story", Engine.SceneName);
+		Assert.Equal("Major2", Progress.String("Dialogue"));
+	}
+
+	[Theory]
+	[InlineData("Practice", "Story")]
+	[InlineData("Almanac", "Almanac")]
+	public void ThePauseMenuSetsVolumesAndSaveAndQuitGoesToTheTitle(string dialogue, string scene) {
+		Progress.Set("Character", "A");
+		Progress.Set("Dialogue", dialogue);
+		Engine.LoadScene(scene);
+		var look = Do("frames 2", "press PauseMenu", "press DecreaseMusicVol", "press IncreaseSoundVol");
+		Assert.Contains("text Music: Music: 6", look);
+		Assert.Contains("text Sound: Sound: 10", look);
+		Assert.DoesNotContain("shown: Pause", Do("press Return"));
+		Assert.Contains("scene Title", Do("press PauseMenu", "press SaveQuit"));
+		Assert.Contains("text Music: Music: 6", Do("tap", "press ToOptions"));
+	}
+
+	[Fact]
+	public void ContinueAfterARestartFindsTheSavedDayAndStandings() {
+		Progress.Set("Character", "A");
+		Progress.Set("Dialogue", "Almanac");
+		Progress.Set("Date", 3);
+		Engine.LoadScene("Almanac");
+		WaitForQuestion();
+		Restart();
+		player.Start();
+		Do("tap", "press Continue");
+		Assert.Equal(4, Progress.Int("Date"));
+		var look = WaitForQuestion();
+		Assert.Contains("text Score: 1st / 245p", look);
+		Assert.Contains("text Text: Minor Major Tournament", look);
 	}
 }
 
 public class TournamentTests : Game {
+	public TournamentTests() {
+		Engine.RegisterScene("Battle", () => { });	// the battle scene comes with the battle issue
+	}
+
 	// Taps through the bracket; the player's matches end as BattleUpdate.endBattle ends them.
 	int RunBracket(bool playerWins, string end) {
 		int matches = 0;
@@ -90,8 +194,8 @@ public class TournamentTests : Game {
 				matches++;
 				if (playerWins) main.PlayerWon(null); else main.ComputerWon();
 				SceneManager.LoadScene("Tournament");
-			} else Find<Tournament>()?.Tap();
-			Engine.Frame();
+				player.Do("frames 1");
+			} else player.Do("tap");
 		}
 		Assert.Equal(end, Engine.SceneName);
 		return matches;
@@ -116,28 +220,9 @@ public class TournamentTests : Game {
 
 	[Fact]
 	public void AQuickTournamentRunsToAWinnerAndGoesBack() {
-		Engine.RegisterScene("QuickTournament", () => {
-			var db = Database();
-			foreach (var c in db.character) {
-				c.special0 = new GameObject("S0").AddComponent<SpecialData>();
-				c.special1 = new GameObject("S1").AddComponent<SpecialData>();
-			}
-			var portraits = new RawImage[8];
-			for (int i = 0; i < 8; i++) {
-				var panel = new GameObject("Panel" + i);
-				var frame = new GameObject("Frame");
-				frame.transform.SetParent(panel.transform);
-				new GameObject("Colour").AddComponent<Image>().transform.SetParent(panel.transform);
-				portraits[i] = new GameObject("Portrait").AddComponent<RawImage>();
-				portraits[i].transform.SetParent(frame.transform);
-			}
-			var icons = Enumerable.Range(0, 16).Select(i => new GameObject("Icon").AddComponent<RawImage>()).ToArray();
-			Add<QuickTournamentMenu>("Menu", ("battleDatabase", db), ("portraitImages", portraits), ("smallSkillIcons", icons));
-		});
 		int before = Progress.Standings.Entries.Sum(e => e.Points);
 		Engine.LoadScene("QuickTournament");
-		Find<QuickTournamentMenu>().Done();
-		Engine.Frame();
+		player.Do("press Done");
 		Assert.Equal(1, RunBracket(false, "QuickTournament"));
 		Progress.Load();
 		Assert.Equal(before + 8 + 3, Progress.Standings.Entries.Sum(e => e.Points));

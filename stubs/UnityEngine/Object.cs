@@ -73,6 +73,10 @@ namespace UnityEngine {
 			}
 		}
 
+		bool ActiveBelow(GameObject root) {
+			return this == (object)root || (active && transform.parent.gameObject.ActiveBelow(root));
+		}
+
 		internal IEnumerable<GameObject> Subtree() {
 			yield return this;
 			foreach (var c in transform.children.ToList())
@@ -90,9 +94,11 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T>() { return (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed); }
+		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+		// as in Unity, children count as active when they and their parents up to this object are (Almanac fills a hidden bubble)
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-			return Subtree().Where(g => includeInactive || g.activeInHierarchy)
+			return Subtree().Where(g => includeInactive || g.ActiveBelow(this))
 				.SelectMany(g => g.components).Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
 		}
 		public T GetComponentInParent<T>() {

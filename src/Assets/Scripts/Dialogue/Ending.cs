@@ -271,8 +271,8 @@ public class Ending : Dialogue {
 		yield return null;
 		
 		if(ParrotD)
-			SceneManager.LoadScene("Credits2");
+			SceneToLoad = "Credits2";
 		else
-			SceneManager.LoadScene("Credits");
+			SceneToLoad = "Credits";
 	}
 }

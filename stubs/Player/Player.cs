@@ -1,0 +1,165 @@
+// Stand-in for the Unity player (not Unity's code): starts the game at "Title", takes typed commands for the
+// mouse, keys and UI buttons, runs frames and prints what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Player {
+	const string Help = "commands: frames N | press METHOD [ARG] | click X Y | click NAME | tap | key NAME [N] | look | quit";
+	static readonly string[] messages = { "Awake", "Start", "Update", "FixedUpdate", "OnEnable", "OnDisable", "OnDestroy" };
+	readonly TextWriter output;
+
+	public Player(TextWriter output) { this.output = output; }
+
+	// dotnet run --project stubs/Player [-- --save FOLDER]: the save folder defaults to the user's local data folder
+	public static void Main(string[] args) {
+		int at = Array.IndexOf(args, "--save");
+		Application.persistentDataPath = at >= 0 && at + 1 < args.Length ? args[at + 1]
+			: Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Psycard");
+		Directory.CreateDirectory(Application.persistentDataPath);
+		var player = new Player(Console.Out);
+		Console.WriteLine(Help);
+		player.Start();
+		string line;
+		while ((line = Console.ReadLine()) != null && player.Do(line)) { }
+	}
+
+	// As the Unity player does at start: the scenes are known and "Title" is loaded.
+	public void Start() {
+		Scenes.Register();
+		Engine.LoadScene("Title");
+	}
+
+	// Runs one command; false once the game or the user quits.
+	public bool Do(string line) {
+		var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		int n;
+		switch (words.FirstOrDefault()) {
+			case null: break;
+			case "quit": return false;
+			case "frames": Engine.Frames(words.Length > 1 ? int.Parse(words[1]) : 1); break;
+			case "press":
+				if (words.Length > 1) Press(words[1], words.Length > 2 ? words[2] : null);
+				Engine.Frame();
+				break;
+			case "click":
+				if (words.Length == 3 && int.TryParse(words[1], out var x) && int.TryParse(words[2], out var y)) Click(new Vector3(x, y, 0));
+				else if (words.Length > 1) ClickAt(string.Join(" ", words.Skip(1)));
+				break;
+			case "tap":
+				bool onButton = TapShown();	// as in Unity, a button takes the click that went down and up on it
+				Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+				Input.SetMouseButton(0, true);
+				Engine.Frame();
+				Input.SetMouseButton(0, false);
+				if (onButton && TapShown()) Press("Tap", null);
+				Engine.Frame();
+				break;
+			case "key":
+				bool counted = int.TryParse(words[words.Length - 1], out n) && words.Length > 2;
+				if (!counted) n = 1;
+				var key = Input.KeyFromName(string.Join(" ", words.Skip(1).Take(words.Length - (counted ? 2 : 1))));
+				Input.SetKey(key, true);
+				Engine.Frames(n);
+				Input.SetKey(key, false);
+				Engine.Frame();
+				break;
+			case "look": output.Write(Look()); break;
+			default: output.WriteLine(Help); break;
+		}
+		return !Application.quitRequested;
+	}
+
+	// A UI button's OnClick: a public method of an active script of the scene.
+	void Press(string method, string arg) {
+		foreach (var script in Scripts()) {
+			var m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				.FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1));
+			if (m == null) continue;
+			var args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType) };
+			try { m.Invoke(script, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			return;
+		}
+		output.WriteLine("no button " + method + (arg == null ? "" : " " + arg) + " on this screen");
+	}
+
+	// a button over the whole screen, named after the method it calls
+	static bool TapShown() {
+		return Engine.Objects.Any(g => g.name == "Tap" && g.activeInHierarchy && g.GetComponent<Button>() != null);
+	}
+
+	// Mouse down in one frame and up in the next, at a screen point.
+	void Click(Vector3 point) {
+		Input.mousePosition = point;
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+	}
+
+	void ClickAt(string name) {
+		var target = Clickable().FirstOrDefault(c => c.Key.name == name);
+		if (target.Key == null) output.WriteLine("nothing named " + name + " to click");
+		else Click(target.Value);
+	}
+
+	// active colliders in front of the main camera, with their screen points
+	static IEnumerable<KeyValuePair<Collider, Vector3>> Clickable() {
+		var cam = Camera.main;
+		if (cam == null) yield break;
+		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy))
+			foreach (var c in g.GetComponents<Collider>().Where(c => c.enabled)) {
+				var box = c as BoxCollider;
+				var p = cam.WorldToScreenPoint(c.transform.TransformPoint(box == null ? Vector3.zero : box.center));
+				if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height && p.z > 0) yield return new KeyValuePair<Collider, Vector3>(c, p);
+			}
+	}
+
+	// the game's scripts on active objects, which the buttons of the screen call
+	static IEnumerable<MonoBehaviour> Scripts() {
+		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>())
+			.Where(m => m.isActiveAndEnabled && m.GetType().Assembly == typeof(Campaign).Assembly);
+	}
+
+	// What the screen shows: panels, texts, images and sprite frames, what can be clicked, the buttons.
+	public string Look() {
+		var o = new StringWriter();
+		var shown = new List<string>();
+		var texts = new List<string>();
+		var images = new List<string>();
+		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy)) {
+			var parts = g.GetComponents<Component>();
+			if (parts.All(c => c is Transform || c is Wiggle))
+				shown.Add(g.name + (parts.OfType<Wiggle>().Any(w => w.enabled) ? " (picked)" : ""));
+			foreach (var c in parts) {
+				if (c is Text t && t.enabled && t.text.Length > 0) texts.Add(g.name + ": " + t.text.Replace("\n", "\n    "));
+				else if (c is MeshText mt && mt.text.Length > 0) texts.Add(g.name + ": " + mt.text.Replace("\n", "\n    "));
+				else if (c is RawImage ri && ri.enabled && ri.texture != null) images.Add(g.name + ": " + ri.texture.name + (ri.color == Color.white ? "" : " tinted " + Colour(ri.color)));
+				else if (c is Image im && im.enabled && im.color.a > 0 && im.color != Color.white) images.Add(g.name + ": colour " + Colour(im.color));
+				else if (c is Renderer r && r.enabled && r.sharedMaterial != null) images.Add(g.name + ": " + (r.sharedMaterial.mainTexture != null ? r.sharedMaterial.mainTexture.name : r.sharedMaterial.name));
+				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(g.name + ": frame " + s.frame);
+			}
+		}
+		o.WriteLine("scene " + Engine.SceneName);
+		if (shown.Count > 0) o.WriteLine("shown: " + string.Join(", ", shown));
+		foreach (var t in texts) o.WriteLine("  text " + t);
+		foreach (var i in images) o.WriteLine("  image " + i);
+		foreach (var c in Clickable()) o.WriteLine("  click " + c.Key.name + " (" + Mathf.RoundToInt(c.Value.x) + " " + Mathf.RoundToInt(c.Value.y) + ")");
+		var playing = Engine.Objects.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => a.clip.name).ToList();
+		if (playing.Count > 0) o.WriteLine("playing: " + string.Join(", ", playing));
+		var buttons = Scripts().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
+			.Where(mi => !mi.IsSpecialName && !messages.Contains(mi.Name) && mi.GetParameters().Length < 2 && mi.ReturnType == typeof(void))
+			.Select(mi => mi.Name + string.Concat(mi.GetParameters().Select(p => " " + p.ParameterType.Name.ToLower().Replace("int32", "int").Replace("boolean", "bool"))))).Distinct();
+		o.WriteLine("buttons: " + string.Join(", ", buttons));
+		return o.ToString();
+	}
+
+	static string Colour(Color c) {
+		return "#" + string.Concat(new[] { c.r, c.g, c.b, c.a }.Select(v => Mathf.RoundToInt(Mathf.Clamp01(v) * 255).ToString("x2")));
+	}
+}
