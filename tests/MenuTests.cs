@@ -22,8 +22,8 @@ public class TitleTests : Game {
 		player.Start();
 		var look = Do("tap", "press ToOptions", "press IncreaseMusicVol", "press IncreaseMusicVol", "press IncreaseMusicVol",
 			"press IncreaseMusicVol", "press DecreaseSoundVol");
-		Assert.Contains("text Music: Music: 10", look);
-		Assert.Contains("text Sound: Sound: 9", look);
+		Assert.Contains("text Options/Music: Music: 10", look);
+		Assert.Contains("text Options/Sound: Sound: 9", look);
 		Assert.Equal(10, Progress.Int("MusicVolume"));
 		Assert.Equal(1f, Music.Volume, 3);
 		Assert.Equal(0.9f, Sound.Volume, 3);
@@ -33,8 +33,8 @@ public class TitleTests : Game {
 	public void AToggledSongIsMarkedAndThePlaylistTakesOnlyMarkedSongs() {
 		player.Start();
 		var look = Do("tap", "press ToSongList", "press ToggleSong 3", "press ToggleSong 5", "press ToggleSong 7", "press ToggleSong 7");
-		Assert.Contains("image Waltz: checked", look);
-		Assert.Contains("image Runner: unchecked", look);
+		Assert.Contains("image Song 3/Waltz: checked", look);
+		Assert.Contains("image Song 7/Runner: unchecked", look);
 		Assert.Equal(1, Progress.Int("SongCandy"));
 		Assert.Equal(0, Progress.Int("SongRunner"));
 		Assert.Matches("playing: .*Runner", Do("press PlaySong 7"));
@@ -55,7 +55,7 @@ public class TitleTests : Game {
 		player.Start();
 		var look = Do("tap", "press NewGame");
 		Assert.Contains("shown: Popup, Main, Continue", look);
-		Assert.Contains("text Question: OVERWRITE SAVE?", look);
+		Assert.Contains("text Popup/Question: OVERWRITE SAVE?", look);
 		Assert.Contains("scene Story", Do("press PopupYes", "frames 1"));
 		Assert.Equal("Beginning", Progress.String("Dialogue"));
 	}
@@ -79,11 +79,11 @@ public class QuickMenuTests : Game {
 		Engine.RegisterScene("Battle", () => { });	// the battle scene comes with the battle issue
 		player.Start();
 		var look = Do("tap", "press ToQuick", "press Tournament");
-		Assert.Contains("image Entrant 1 portrait: A_idle", look);
-		Assert.Contains("image Entrant 5 portrait: Friend_idle", look);
+		Assert.Contains("Entrant 1 portrait: A_idle", look);
+		Assert.Contains("Entrant 5 portrait: Friend_idle", look);
 		look = Do("press Portrait 1", "press ShowInspector 1");
-		Assert.Contains("image Entrant 2 portrait: C_idle", look);
-		Assert.Contains("text Skill 1: " + Find<BattleDatabase>().character[2].special0.name, look);
+		Assert.Contains("Entrant 2 portrait: C_idle", look);
+		Assert.Contains("text Inspect/Skill 1: " + Find<BattleDatabase>().character[2].special0.name, look);
 		Do("press AIOption1 2", "press SetGameMode 3", "press Done");
 		Assert.Contains("text Bracket: Quarterfinals", Do("frames 1"));
 		Assert.Contains("scene Battle", Do("tap"));

@@ -91,7 +91,7 @@ public class CampaignTests : Game {
 		var look = Do("frames 1", "press SelectB", "press Inspect 1");
 		Assert.Contains("Bee (picked)", look);
 		Assert.Contains("Next", look);
-		Assert.Contains("text Skill 2: " + Find<BattleDatabase>().character[1].special1.name, look);
+		Assert.Contains("text Inspect/Skill 2: " + Find<BattleDatabase>().character[1].special1.name, look);
 		Assert.Contains("scene Story", Do("press HideInspect", "press Done", "frames 1"));
 		Progress.Load();
 		Assert.Equal("B", Progress.String("Character"));
@@ -128,18 +128,18 @@ public class AlmanacTests : Game {
 		Progress.Set("Date", 6);
 		Engine.LoadScene("Almanac");
 		var look = WaitForQuestion();
-		Assert.Contains("text Prompt: Attend event?", look);
+		Assert.Contains("text Question/Prompt: Attend event?", look);
 		Assert.Contains("Question, Yes, No", look);
-		Assert.Contains("text Score: 1st / 215p", look);
-		Assert.Contains("text Name: ????", look);
-		Assert.Contains("text Name: Alf", look);
+		Assert.Contains("text Rank 1/Score: 1st / 215p", look);
+		Assert.Contains("/Name: ????", look);
+		Assert.Contains("text Rank 8/Name: Alf", look);
 		Assert.Contains("Unranked", look);
 		player.Do("press Answer false");
 		look = WaitForQuestion();
-		Assert.Contains("text Prompt: Attend event!", look);
+		Assert.Contains("text Question/Prompt: Attend event!", look);
 		Assert.DoesNotContain("Yes, No", look);
 		Assert.Equal(9, Progress.Int("Date"));
-		Assert.Contains("text Score: 3rd / 130p", look);	// day 8's points to Saturnus
+		Assert.Contains("text Rank 3/Score: 3rd / 130p", look);	// day 8's points to Saturnus
 		player.Do("press Answer true");
 		for (int i = 0; i < 100 && Engine.SceneName == "Almanac"; i++) player.Do("frames 1");
 		Assert.Equal("Story", Engine.SceneName);
@@ -154,11 +154,11 @@ public class AlmanacTests : Game {
 		Progress.Set("Dialogue", dialogue);
 		Engine.LoadScene(scene);
 		var look = Do("frames 2", "press PauseMenu", "press DecreaseMusicVol", "press IncreaseSoundVol");
-		Assert.Contains("text Music: Music: 6", look);
-		Assert.Contains("text Sound: Sound: 10", look);
+		Assert.Contains("text Pause/Music: Music: 6", look);
+		Assert.Contains("text Pause/Sound: Sound: 10", look);
 		Assert.DoesNotContain("shown: Pause", Do("press Return"));
 		Assert.Contains("scene Title", Do("press PauseMenu", "press SaveQuit"));
-		Assert.Contains("text Music: Music: 6", Do("tap", "press ToOptions"));
+		Assert.Contains("text Options/Music: Music: 6", Do("tap", "press ToOptions"));
 	}
 
 	[Fact]
@@ -173,8 +173,8 @@ public class AlmanacTests : Game {
 		Do("tap", "press Continue");
 		Assert.Equal(4, Progress.Int("Date"));
 		var look = WaitForQuestion();
-		Assert.Contains("text Score: 1st / 245p", look);
-		Assert.Contains("text Text: Minor Major Tournament", look);
+		Assert.Contains("text Rank 1/Score: 1st / 245p", look);
+		Assert.Contains("/Text: Minor Major Tournament", look);
 	}
 }
 

@@ -133,20 +133,22 @@ public class Player {
 		var texts = new List<string>();
 		var images = new List<string>();
 		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy)) {
+			var name = (g.transform.parent == null ? "" : g.transform.parent.name + "/") + g.name;
 			var parts = g.GetComponents<Component>();
 			if (parts.All(c => c is Transform || c is Wiggle))
 				shown.Add(g.name + (parts.OfType<Wiggle>().Any(w => w.enabled) ? " (picked)" : ""));
 			foreach (var c in parts) {
-				if (c is Text t && t.enabled && t.text.Length > 0) texts.Add(g.name + ": " + t.text.Replace("\n", "\n    "));
-				else if (c is MeshText mt && mt.text.Length > 0) texts.Add(g.name + ": " + mt.text.Replace("\n", "\n    "));
-				else if (c is RawImage ri && ri.enabled && ri.texture != null) images.Add(g.name + ": " + ri.texture.name + (ri.color == Color.white ? "" : " tinted " + Colour(ri.color)));
-				else if (c is Image im && im.enabled && im.color.a > 0 && im.color != Color.white) images.Add(g.name + ": colour " + Colour(im.color));
-				else if (c is Renderer r && r.enabled && r.sharedMaterial != null) images.Add(g.name + ": " + (r.sharedMaterial.mainTexture != null ? r.sharedMaterial.mainTexture.name : r.sharedMaterial.name));
-				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(g.name + ": frame " + s.frame);
+				if (c is Text t && t.enabled && t.text.Length > 0) texts.Add(name + ": " + t.text.Replace("\n", "\n    "));
+				else if (c is MeshText mt && mt.text.Length > 0) texts.Add(name + ": " + mt.text.Replace("\n", "\n    "));
+				else if (c is RawImage ri && ri.enabled && ri.texture != null) images.Add(name + ": " + ri.texture.name + (ri.color == Color.white ? "" : " tinted " + Colour(ri.color)));
+				else if (c is Image im && im.enabled && im.color.a > 0 && im.color != Color.white) images.Add(name + ": colour " + Colour(im.color));
+				else if (c is Renderer r && r.enabled && r.sharedMaterial != null) images.Add(name + ": " + (r.sharedMaterial.mainTexture != null ? r.sharedMaterial.mainTexture.name : r.sharedMaterial.name));
+				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(name + ": frame " + s.frame);
 			}
 		}
 		o.WriteLine("scene " + Engine.SceneName);
 		if (shown.Count > 0) o.WriteLine("shown: " + string.Join(", ", shown));
+		if (TapShown()) o.WriteLine("waiting for a tap");
 		foreach (var t in texts) o.WriteLine("  text " + t);
 		foreach (var i in images) o.WriteLine("  image " + i);
 		foreach (var c in Clickable()) o.WriteLine("  click " + c.Key.name + " (" + Mathf.RoundToInt(c.Value.x) + " " + Mathf.RoundToInt(c.Value.y) + ")");
