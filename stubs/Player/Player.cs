@@ -52,12 +52,7 @@ public class Player {
 				break;
 			case "tap":
 				bool onButton = TapShown();	// as in Unity, a button takes the click that went down and up on it
-				Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-				Input.SetMouseButton(0, true);
-				Engine.Frame();
-				Input.SetMouseButton(0, false);
-				if (onButton && TapShown()) Press("Tap", null);
-				Engine.Frame();
+				Click(new Vector3(Screen.width / 2, Screen.height / 2, 0), () => { if (onButton && TapShown()) Press("Tap", null); });
 				break;
 			case "key":
 				bool counted = int.TryParse(words[words.Length - 1], out n) && words.Length > 2;
@@ -94,11 +89,12 @@ public class Player {
 	}
 
 	// Mouse down in one frame and up in the next, at a screen point.
-	void Click(Vector3 point) {
+	void Click(Vector3 point, Action onRelease = null) {
 		Input.mousePosition = point;
 		Input.SetMouseButton(0, true);
 		Engine.Frame();
 		Input.SetMouseButton(0, false);
+		onRelease?.Invoke();
 		Engine.Frame();
 	}
 
