@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,10 +47,6 @@ public abstract class Game : IDisposable {
 
 	protected static bool Shown(string name) {
 		return Engine.Objects.Any(g => g.name == name && g.activeInHierarchy);
-	}
-
-	protected static string TextOf(string name) {
-		return Engine.Objects.First(g => g.name == name).GetComponent<Text>().text;
 	}
 
 	// Plays the story as a person would: taps through each line and takes the given choice, until another scene is loaded.

@@ -71,16 +71,14 @@ public class Player {
 
 	// A UI button's OnClick: a public method of an active script of the scene.
 	void Press(string method, string arg) {
-		foreach (var script in Scripts()) {
-			var m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-				.FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1));
-			if (m == null) continue;
-			var args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType) };
-			try { m.Invoke(script, args); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		var button = Buttons().FirstOrDefault(b => b.Value.Name == method && b.Value.GetParameters().Length == (arg == null ? 0 : 1));
+		if (button.Key == null) {
+			output.WriteLine("no button " + method + (arg == null ? "" : " " + arg) + " on this screen");
 			return;
 		}
-		output.WriteLine("no button " + method + (arg == null ? "" : " " + arg) + " on this screen");
+		var args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, button.Value.GetParameters()[0].ParameterType) };
+		try { button.Value.Invoke(button.Key, args); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 	}
 
 	// a button over the whole screen, named after the method it calls
@@ -116,10 +114,13 @@ public class Player {
 			}
 	}
 
-	// the game's scripts on active objects, which the buttons of the screen call
-	static IEnumerable<MonoBehaviour> Scripts() {
+	// the buttons of the screen: public methods (no Unity messages, at most one argument) of the game's scripts on active objects
+	static IEnumerable<KeyValuePair<MonoBehaviour, MethodInfo>> Buttons() {
 		return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>())
-			.Where(m => m.isActiveAndEnabled && m.GetType().Assembly == typeof(Campaign).Assembly);
+			.Where(m => m.isActiveAndEnabled && m.GetType().Assembly == typeof(Campaign).Assembly)
+			.SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
+				.Where(mi => !mi.IsSpecialName && !messages.Contains(mi.Name) && mi.GetParameters().Length < 2 && mi.ReturnType == typeof(void))
+				.Select(mi => new KeyValuePair<MonoBehaviour, MethodInfo>(m, mi)));
 	}
 
 	// What the screen shows: panels, texts, images and sprite frames, what can be clicked, the buttons.
@@ -150,9 +151,8 @@ public class Player {
 		foreach (var c in Clickable()) o.WriteLine("  click " + c.Key.name + " (" + Mathf.RoundToInt(c.Value.x) + " " + Mathf.RoundToInt(c.Value.y) + ")");
 		var playing = Engine.Objects.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => a.clip.name).ToList();
 		if (playing.Count > 0) o.WriteLine("playing: " + string.Join(", ", playing));
-		var buttons = Scripts().SelectMany(m => m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
-			.Where(mi => !mi.IsSpecialName && !messages.Contains(mi.Name) && mi.GetParameters().Length < 2 && mi.ReturnType == typeof(void))
-			.Select(mi => mi.Name + string.Concat(mi.GetParameters().Select(p => " " + p.ParameterType.Name.ToLower().Replace("int32", "int").Replace("boolean", "bool"))))).Distinct();
+		var buttons = Buttons().Select(b => b.Value.Name + string.Concat(b.Value.GetParameters()
+			.Select(p => " " + p.ParameterType.Name.ToLower().Replace("int32", "int").Replace("boolean", "bool")))).Distinct();
 		o.WriteLine("buttons: " + string.Join(", ", buttons));
 		return o.ToString();
 	}
