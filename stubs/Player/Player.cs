@@ -129,7 +129,8 @@ public class Player {
 		var shown = new List<string>();
 		var texts = new List<string>();
 		var images = new List<string>();
-		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy)) {
+		var cards = Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<CardData>() != null).ToList();
+		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && Seen(g) && !cards.Any(c => Below(g, c)))) {
 			var name = (g.transform.parent == null ? "" : g.transform.parent.name + "/") + g.name;
 			var parts = g.GetComponents<Component>();
 			if (parts.All(c => c is Transform || c is Wiggle))
@@ -148,13 +149,56 @@ public class Player {
 		if (TapShown()) o.WriteLine("waiting for a tap");
 		foreach (var t in texts) o.WriteLine("  text " + t);
 		foreach (var i in images) o.WriteLine("  image " + i);
-		foreach (var c in Clickable()) o.WriteLine("  click " + c.Key.name + " (" + Mathf.RoundToInt(c.Value.x) + " " + Mathf.RoundToInt(c.Value.y) + ")");
+		foreach (var cam in Cameras()) {
+			var seen = cards.Where(c => Seen(c, cam)).Select(c => new { c, p = cam.WorldToScreenPoint(c.transform.position) })
+				.GroupBy(c => new { x = Mathf.RoundToInt(c.p.x), y = Mathf.RoundToInt(c.p.y) }).Select(at => at.OrderBy(c => c.p.z).First())
+				.OrderByDescending(c => Mathf.RoundToInt(c.p.y)).ThenBy(c => c.p.x).ToList();	// the card in front at each point, row by row
+			if (seen.Count > 0 && Cameras().Count > 1) o.WriteLine("  cards seen by " + cam.name + ":");
+			foreach (var c in seen) o.WriteLine("  card (" + Mathf.RoundToInt(c.p.x) + " " + Mathf.RoundToInt(c.p.y) + "): " + Card(c.c));
+		}
+		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy))
+			foreach (var m in g.GetComponents<MonoBehaviour>().Where(m => m.GetType().Assembly == typeof(Campaign).Assembly)) {
+				var turn = m.GetType().GetField("turn", BindingFlags.Instance | BindingFlags.NonPublic);
+				if (turn != null && turn.FieldType == typeof(int)) o.WriteLine("turn: player " + ((int)turn.GetValue(m) + 1));
+			}
+		foreach (var c in Clickable().Where(c => c.Key.GetComponent<CardData>() == null)) o.WriteLine("  click " + c.Key.name + " (" + Mathf.RoundToInt(c.Value.x) + " " + Mathf.RoundToInt(c.Value.y) + ")");
 		var playing = Engine.Objects.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => a.clip.name).ToList();
 		if (playing.Count > 0) o.WriteLine("playing: " + string.Join(", ", playing));
 		var buttons = Buttons().Select(b => b.Value.Name + string.Concat(b.Value.GetParameters()
 			.Select(p => " " + p.ParameterType.Name.ToLower().Replace("int32", "int").Replace("boolean", "bool")))).Distinct();
 		o.WriteLine("buttons: " + string.Join(", ", buttons));
 		return o.ToString();
+	}
+
+	// A card shows its back (its colour, unless the colours are taken away) until it is turned; the marks on it are its children.
+	static string Card(GameObject card) {
+		var kind = card.name.Replace("(Clone)", "").Split(' ');
+		var model = card.GetComponentInChildren<Renderer>();
+		var colour = model.sharedMaterial.name == "no colour" ? "no colour" : kind[0];
+		var marks = Engine.Objects.Where(g => g != card && g != model.gameObject && g.activeInHierarchy && Below(g, card) && Seen(g))
+			.Select(g => g.name.Replace("(Clone)", "") + (g.GetComponent<Renderer>()?.sharedMaterial?.name == "faint" ? " (faint)" : "")).ToList();
+		return (kind[1] == "taken" ? "taken by the other player, " + colour
+			: card.GetComponentInChildren<Animation>().clip == "flip" ? "turned, " + colour + " " + kind[1] : "face down, " + colour)
+			+ (marks.Count > 0 ? "; marks: " + string.Join(", ", marks) : "");
+	}
+
+	static bool Below(GameObject g, GameObject root) {
+		for (var t = g.transform; t != null; t = t.parent) if (t == root.transform) return true;
+		return false;
+	}
+
+	static List<Camera> Cameras() {
+		return Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
+	}
+
+	// On screen: a UI graphic always; a thing in the world when a camera draws its layer and it lies in the camera's view.
+	static bool Seen(GameObject g) {
+		return Cameras().Count == 0 || g.GetComponent<Graphic>() != null || Cameras().Any(c => Seen(g, c));
+	}
+
+	static bool Seen(GameObject g, Camera c) {
+		var p = c.WorldToScreenPoint(g.transform.position);
+		return (c.cullingMask & 1 << g.layer) != 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height && p.z > 0;
 	}
 
 	static string Colour(Color c) {
