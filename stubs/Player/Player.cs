@@ -129,7 +129,9 @@ public class Player {
 		var shown = new List<string>();
 		var texts = new List<string>();
 		var images = new List<string>();
+		var cameras = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
 		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy)) {
+			if (!Seen(g, cameras)) continue;
 			var name = (g.transform.parent == null ? "" : g.transform.parent.name + "/") + g.name;
 			var parts = g.GetComponents<Component>();
 			if (parts.All(c => c is Transform || c is Wiggle))
@@ -140,7 +142,8 @@ public class Player {
 				else if (c is RawImage ri && ri.enabled && ri.texture != null) images.Add(name + ": " + ri.texture.name + (ri.color == Color.white ? "" : " tinted " + Colour(ri.color)));
 				else if (c is Image im && im.enabled && im.color.a > 0 && im.color != Color.white) images.Add(name + ": colour " + Colour(im.color));
 				else if (c is Renderer r && r.enabled && r.sharedMaterial != null) images.Add(name + ": " + (r.sharedMaterial.mainTexture != null ? r.sharedMaterial.mainTexture.name : r.sharedMaterial.name));
-				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(name + ": frame " + s.frame);
+				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(name + ": frame " + SheetFrame(s));
+				else if (c is CardData cd) images.Add(name + ": " + Card(cd));
 			}
 		}
 		o.WriteLine("scene " + Engine.SceneName);
@@ -155,6 +158,28 @@ public class Player {
 			.Select(p => " " + p.ParameterType.Name.ToLower().Replace("int32", "int").Replace("boolean", "bool")))).Distinct();
 		o.WriteLine("buttons: " + string.Join(", ", buttons));
 		return o.ToString();
+	}
+
+	// the frame of its sheet that a Sprite shows, read back from the corner of its mesh's uv as Sprite.SetGfxFrame writes it
+	static int SheetFrame(Sprite s) {
+		var uv = s.GetComponent<MeshFilter>()?.sharedMesh?.uv;
+		if (uv == null || uv.Length < 4 || s.frameSizeX < 1 || s.frameSizeY < 1) return s.frame;
+		float x = Math.Min(uv[2].x, uv[3].x) * s.textureSize - s.sourceX, y = (1 - Math.Max(uv[0].y, uv[2].y)) * s.textureSize - s.sourceY;
+		return Mathf.RoundToInt(x / s.frameSizeX) + Mathf.RoundToInt(y / s.frameSizeY) * (s.sourceW / s.frameSizeX);
+	}
+
+	// a card of the board, its screen point, turned (what its face is) or not, and the marks on it
+	static string Card(CardData cd) {
+		var p = Camera.main != null ? Camera.main.WorldToScreenPoint(cd.transform.position) : Vector3.zero;
+		return "card " + cd.x + "," + cd.y + " (" + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y) + ") "
+			+ (cd.GetComponent<Animation>()?.isPlaying == true ? "turned: " + cd.GetComponent<MeshFilter>()?.sharedMesh?.name : "face down")
+			+ string.Concat(Enumerable.Range(0, cd.transform.childCount).Select(i => ", " + cd.transform.GetChild(i).name));
+	}
+
+	// drawn: a UI graphic (its canvas is on the screen), or, where there are cameras, in a camera's view on a layer it draws
+	static bool Seen(GameObject g, List<Camera> cameras) {
+		return cameras.Count == 0 || g.GetComponent<Graphic>() != null || cameras.Any(c => (c.cullingMask & 1 << g.layer) != 0
+			&& c.WorldToScreenPoint(g.transform.position) is var p && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height && p.z > 0);
 	}
 
 	static string Colour(Color c) {
