@@ -168,10 +168,10 @@ public class Player {
 		return Mathf.RoundToInt(x / s.frameSizeX) + Mathf.RoundToInt(y / s.frameSizeY) * (s.sourceW / s.frameSizeX);
 	}
 
-	// a card of the board, its screen point, turned (what its face is) or not, and the marks on it
+	// a card of the board: its screen point, turned (what its face is) or not, and the marks on it
 	static string Card(CardData cd) {
 		var p = Camera.main != null ? Camera.main.WorldToScreenPoint(cd.transform.position) : Vector3.zero;
-		return "card " + cd.x + "," + cd.y + " (" + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y) + ") "
+		return "card (" + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y) + ") "
 			+ (cd.GetComponent<Animation>()?.isPlaying == true ? "turned: " + cd.GetComponent<MeshFilter>()?.sharedMesh?.name : "face down")
 			+ string.Concat(Enumerable.Range(0, cd.transform.childCount).Select(i => ", " + cd.transform.GetChild(i).name));
 	}

@@ -146,6 +146,7 @@ public static partial class Scenes {
 			text[4 + i] = Label("Description", box);
 			icons[i] = Sheet("Icon", box);
 			darken[i] = Obj("Too little mp", box);
+			darken[i].layer = 8;
 		}
 		Box("Specialexit", menu, 5.6f, -4, 3, 1);
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): JsonUtility for the data files that stand for serialized assets.
 // Serialized fields (public or [SerializeField]) are filled; enums take a number or a name. A field holding a
 // component (BattleObj.special0, Item.spell) takes an object too: it becomes that component on a new GameObject,
-// as the asset it stands for would be.
+// as the asset it stands for would be, kept across scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,7 +42,9 @@ namespace UnityEngine {
 				return list;
 			}
 			if (typeof(Component).IsAssignableFrom(type)) {
-				var c = new GameObject(type.Name).AddComponent(type);
+				var g = new GameObject(type.Name);
+				Object.DontDestroyOnLoad(g);	// an asset: it outlives the scene (a quest item's spell goes on into the battle)
+				var c = g.AddComponent(type);
 				Fill(c, v);
 				return c;
 			}
