@@ -105,4 +105,55 @@ public class QuestTests : Game {
 		Assert.Contains("text Score: 4 victories\n    2 defeats\n    41 steps taken", Do("frames 20"));
 		Assert.Contains("scene Title", Do("click Back to the title", "frames 1"));
 	}
+
+	[Fact]
+	public void AReopenedQuestKeepsThePlaceTheOpenedDoorAndTheUsedKey() {
+		Begin();
+		Walk("right", "up");
+		Do("key return");
+		Walk("left", "left", "up", "right", "up", "up");	// the door at x41 y4 opens
+		Restart();
+		player.Start();
+		var look = Do("tap", "press FriendQuest", "frames 1");
+		Assert.DoesNotContain("text Box/Message", look);	// steps were taken: no opening box
+		Assert.Contains("yellowall x41 y3", look);
+		Assert.DoesNotContain("image Slot 2/Item", look);
+		Assert.Contains("yellowall x41 y5", Walk("up", "up"));
+	}
+
+	[Fact]
+	public void ThrowingYourselfAwayErasesTheQuestOnlyWhenAnsweredYes() {
+		Begin();
+		Walk("right", "up");
+		Do("key return");
+		Assert.Contains("text Box/Message: really erase quest save file?", Do("click Slot 1", "click Throw away"));
+		Assert.Contains("scene Quest", Do("click No", "frames 1"));
+		Do("click Slot 1", "click Throw away");
+		Assert.Contains("scene Title", Do("click Yes", "frames 1"));
+		var save = Save();
+		Assert.Equal(new[] { 41, 2, 0, -1 }, save.Take(4));
+		Assert.Equal(new[] { 1, 0 }, new[] { save[Held + 8], save[Steps] });
+	}
+
+	[Fact]
+	public void TheBattleTakesHpFromTheBodyItsMeldsAndTheEquipmentAndAFifthOfTheMp() {
+		WriteSave(41, 5, 3, 0, 0, 0, 10, 0, -1, -1, -1, -1, -1, -1, -1, 1, 21);	// +3 hp melded, a heart (+2 hp) worn
+		Begin();
+		var look = Walk("up");
+		Assert.Contains("text HUD/Your HP: 15/15", look);
+		Assert.Contains("text HUD/Your MP: 1/5", look);
+		Assert.Contains("text HUD/Foe HP: 6/6", look);
+	}
+
+	[Theory]
+	[InlineData(15, "made out with z.", ExHp, 15)]
+	[InlineData(16, "made out with dear.", ExHp + 1, 5)]
+	public void TheMeldWindowLightsForAFriendThatTheMeldTakes(int friend, string said, int stat, int gain) {
+		WriteSave(41, 5, 0, 0, 0, 0, 10, -1, -1, -1, -1, -1, -1, -1, -1, 1, -1, -1, -1, friend, 0);
+		Begin();
+		Assert.Contains("image Meld window/Picture: frame 1", player.Look());
+		Assert.Contains("text Info/Text: " + said, Do("click Meld"));
+		Assert.Equal(gain, Save()[stat]);
+		Assert.Equal(new[] { -1, 0 }, Save().Skip(Held + 12).Take(2));
+	}
 }

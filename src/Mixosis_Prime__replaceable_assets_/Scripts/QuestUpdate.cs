@@ -893,7 +893,7 @@ public class QuestUpdate : MonoBehaviour
 				}
 			}
 			
-			if(itm.item[held[12]].signature == "z" || itm.item[held[13]].signature == "z")
+			if(itm.item[held[12]].signature == "sea" || itm.item[held[13]].signature == "sea")
 			{
 				for(int s = 0; s < 2; s++)
 				{
@@ -905,7 +905,7 @@ public class QuestUpdate : MonoBehaviour
 				}
 			}
 			
-			if(itm.item[held[12]].signature == "dea" || itm.item[held[13]].signature == "dea")
+			if(itm.item[held[12]].signature == "dear" || itm.item[held[13]].signature == "dear")
 			{
 				for(int s = 0; s < 2; s++)
 				{
