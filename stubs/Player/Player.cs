@@ -129,8 +129,9 @@ public class Player {
 		var shown = new List<string>();
 		var texts = new List<string>();
 		var images = new List<string>();
+		var cameras = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
 		var cards = Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<CardData>() != null).ToList();
-		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && Seen(g) && !cards.Any(c => Below(g, c)))) {
+		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && Seen(g, cameras) && !cards.Any(c => Below(g, c)))) {
 			var name = (g.transform.parent == null ? "" : g.transform.parent.name + "/") + g.name;
 			var parts = g.GetComponents<Component>();
 			if (parts.All(c => c is Transform || c is Wiggle))
@@ -141,7 +142,7 @@ public class Player {
 				else if (c is RawImage ri && ri.enabled && ri.texture != null) images.Add(name + ": " + ri.texture.name + (ri.color == Color.white ? "" : " tinted " + Colour(ri.color)));
 				else if (c is Image im && im.enabled && im.color.a > 0 && im.color != Color.white) images.Add(name + ": colour " + Colour(im.color));
 				else if (c is Renderer r && r.enabled && r.sharedMaterial != null) images.Add(name + ": " + (r.sharedMaterial.mainTexture != null ? r.sharedMaterial.mainTexture.name : r.sharedMaterial.name));
-				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(name + ": frame " + s.frame);
+				else if (c is Sprite s && s.isActiveAndEnabled) images.Add(name + ": frame " + SheetFrame(s));
 			}
 		}
 		o.WriteLine("scene " + Engine.SceneName);
@@ -149,12 +150,12 @@ public class Player {
 		if (TapShown()) o.WriteLine("waiting for a tap");
 		foreach (var t in texts) o.WriteLine("  text " + t);
 		foreach (var i in images) o.WriteLine("  image " + i);
-		foreach (var cam in Cameras()) {
+		foreach (var cam in cameras) {
 			var seen = cards.Where(c => Seen(c, cam)).Select(c => new { c, p = cam.WorldToScreenPoint(c.transform.position) })
 				.GroupBy(c => new { x = Mathf.RoundToInt(c.p.x), y = Mathf.RoundToInt(c.p.y) }).Select(at => at.OrderBy(c => c.p.z).First())
 				.OrderByDescending(c => Mathf.RoundToInt(c.p.y)).ThenBy(c => c.p.x).ToList();	// the card in front at each point, row by row
-			if (seen.Count > 0 && Cameras().Count > 1) o.WriteLine("  cards seen by " + cam.name + ":");
-			foreach (var c in seen) o.WriteLine("  card (" + Mathf.RoundToInt(c.p.x) + " " + Mathf.RoundToInt(c.p.y) + "): " + Card(c.c));
+			if (seen.Count > 0 && cameras.Count > 1) o.WriteLine("  cards seen by " + cam.name + ":");
+			foreach (var c in seen) o.WriteLine("  card (" + Mathf.RoundToInt(c.p.x) + " " + Mathf.RoundToInt(c.p.y) + "): " + Card(c.c, cameras));
 		}
 		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy))
 			foreach (var m in g.GetComponents<MonoBehaviour>().Where(m => m.GetType().Assembly == typeof(Campaign).Assembly)) {
@@ -170,15 +171,25 @@ public class Player {
 		return o.ToString();
 	}
 
-	// A card shows its back (its colour, unless the colours are taken away) until it is turned; the marks on it are its children.
-	static string Card(GameObject card) {
+	// the frame of its sheet that a Sprite shows, read back from the corner of its mesh's uv as Sprite.SetGfxFrame writes it
+	static int SheetFrame(Sprite s) {
+		var uv = s.GetComponent<MeshFilter>()?.sharedMesh?.uv;
+		if (uv == null || uv.Length < 4 || s.frameSizeX < 1 || s.frameSizeY < 1) return s.frame;
+		float x = Math.Min(uv[2].x, uv[3].x) * s.textureSize - s.sourceX, y = (1 - Math.Max(uv[0].y, uv[2].y)) * s.textureSize - s.sourceY;
+		return Mathf.RoundToInt(x / s.frameSizeX) + Mathf.RoundToInt(y / s.frameSizeY) * (s.sourceW / s.frameSizeX);
+	}
+
+	// A card, named "[colour] face" after its prefab, shows its back (its colour, unless the colours are taken away)
+	// until it is turned; the marks on it are the things drawn below it.
+	static string Card(GameObject card, List<Camera> cameras) {
 		var kind = card.name.Replace("(Clone)", "").Split(' ');
 		var model = card.GetComponentInChildren<Renderer>();
-		var colour = model.sharedMaterial.name == "no colour" ? "no colour" : kind[0];
-		var marks = Engine.Objects.Where(g => g != card && g != model.gameObject && g.activeInHierarchy && Below(g, card) && Seen(g))
+		var colour = kind.Length < 2 ? "" : model != null && model.sharedMaterial.name == "no colour" ? "no colour" : kind[0];
+		var face = kind[kind.Length - 1];
+		var marks = Engine.Objects.Where(g => g != card && g != model?.gameObject && g.activeInHierarchy && Below(g, card) && Seen(g, cameras))
 			.Select(g => g.name.Replace("(Clone)", "") + (g.GetComponent<Renderer>()?.sharedMaterial?.name == "faint" ? " (faint)" : "")).ToList();
-		return (kind[1] == "taken" ? "taken by the other player, " + colour
-			: card.GetComponentInChildren<Animation>().clip == "flip" ? "turned, " + colour + " " + kind[1] : "face down, " + colour)
+		return (face == "taken" ? "taken by the other player" + (colour == "" ? "" : ", " + colour)
+			: card.GetComponentInChildren<Animation>().clip == "flip" ? ("turned, " + colour + " " + face).Replace(",  ", ", ") : "face down" + (colour == "" ? "" : ", " + colour))
 			+ (marks.Count > 0 ? "; marks: " + string.Join(", ", marks) : "");
 	}
 
@@ -187,13 +198,9 @@ public class Player {
 		return false;
 	}
 
-	static List<Camera> Cameras() {
-		return Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
-	}
-
-	// On screen: a UI graphic always; a thing in the world when a camera draws its layer and it lies in the camera's view.
-	static bool Seen(GameObject g) {
-		return Cameras().Count == 0 || g.GetComponent<Graphic>() != null || Cameras().Any(c => Seen(g, c));
+	// drawn: a UI graphic (its canvas is on the screen), or, where there are cameras, in a camera's view on a layer it draws
+	static bool Seen(GameObject g, List<Camera> cameras) {
+		return cameras.Count == 0 || g.GetComponent<Graphic>() != null || cameras.Any(c => Seen(g, c));
 	}
 
 	static bool Seen(GameObject g, Camera c) {

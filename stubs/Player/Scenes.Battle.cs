@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (not Unity's code): the card battle scenes, "Battle" and "SplitBattle".
 // The camera looks along +z at the board (cards at x 0..11.2, y 0..-6.3); menus and panels wait off screen
-// until the script moves them in, and prefabs wait far above. Layer 8 is hidden; 9 and 10 are the players' views.
+// until the script moves them in. Layer 8 is hidden; 9 and 10 are the players' views.
 using System.Linq;
 using UnityEngine;
 
@@ -14,8 +14,8 @@ public static partial class Scenes {
 	static void SplitBattle() { BattleScene(true); }
 
 	static void BattleScene(bool split) {
-		var prefabs = Obj("Prefabs");
-		prefabs.transform.position = new Vector3(0, 1000, 0);
+		var prefabs = Obj("Prefabs");	// inactive, as assets are: only their clones play
+		prefabs.SetActive(false);
 		var charMat = new[] { "Player 1", "Player 2", "Special art", "unused", "Player 1 reaction", "Player 2 reaction" }.Select(Mat).ToArray();
 		var cardMat = new[] { "cards", "no colour", "faint", "cards (holes)", "cards (big stars)", "cards (blue)", "cards (large)" }.Select(Mat).ToArray();
 		var tableMat = new[] { "table", "table (holes)", "table (big stars)", "table (blue)", "table (large)" }.Select(Mat).ToArray();
