@@ -49,6 +49,15 @@ public abstract class Game : IDisposable {
 		return Engine.Objects.Any(g => g.name == name && g.activeInHierarchy);
 	}
 
+	// Ends the battle by the game's debug keys (End with Right: player 1 wins, with Left: player 2), then clicks through the results.
+	protected string EndBattle(bool firstPlayerWins) {
+		var battle = Engine.SceneName;
+		player.Do("frames 60");
+		player.Do("key end+" + (firstPlayerWins ? "right" : "left"));
+		for (int i = 0; i < 100 && Engine.SceneName == battle; i++) Do("frames 10", "click 640 360");
+		return Engine.SceneName;
+	}
+
 	// Plays the story as a person would: taps through each line and takes the given choice, until another scene is loaded.
 	protected string PlayStory(int choice, Action<string> onScreen = null) {
 		for (int i = 0; i < 20000 && Engine.SceneName == "Story"; i++) {

@@ -76,7 +76,6 @@ public class TitleTests : Game {
 public class QuickMenuTests : Game {
 	[Fact]
 	public void AQuickTournamentSetsUpItsEntrantsAndStartsWithThePlayersMatch() {
-		Engine.RegisterScene("Battle", () => { });	// the battle scene comes with the battle issue
 		player.Start();
 		var look = Do("tap", "press ToQuick", "press Tournament");
 		Assert.Contains("Entrant 1 portrait: A_idle", look);

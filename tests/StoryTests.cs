@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ProgressTests : Game {
@@ -178,22 +177,14 @@ public class AlmanacTests : Game {
 }
 
 public class TournamentTests : Game {
-	public TournamentTests() {
-		Engine.RegisterScene("Battle", () => { });	// the battle scene comes with the battle issue
-	}
-
-	// Taps through the bracket; the player's matches end as BattleUpdate.endBattle ends them.
+	// Taps through the bracket; the player's matches are ended in the battle.
 	int RunBracket(bool playerWins, string end) {
 		int matches = 0;
 		for (int i = 0; i < 200 && Engine.SceneName != end; i++) {
 			if (Engine.SceneName == "Battle") {
-				var main = Utility.MainData;
-				Assert.NotNull(main.tournamentMatch);
-				Assert.InRange(main.difficulty, 0, 2);
+				Assert.InRange(Utility.MainData.difficulty, 0, 2);
 				matches++;
-				if (playerWins) main.PlayerWon(null); else main.ComputerWon();
-				SceneManager.LoadScene("Tournament");
-				player.Do("frames 1");
+				Assert.Equal("Tournament", EndBattle(playerWins));
 			} else player.Do("tap");
 		}
 		Assert.Equal(end, Engine.SceneName);

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class Player {
-	const string Help = "commands: frames N | press METHOD [ARG] | click X Y | click NAME | tap | key NAME [N] | look | quit";
+	const string Help = "commands: frames N | press METHOD [ARG] | click X Y | click NAME | tap | key NAME[+NAME] [N] | look | quit";
 	static readonly string[] messages = { "Awake", "Start", "Update", "FixedUpdate", "OnEnable", "OnDisable", "OnDestroy" };
 	readonly TextWriter output;
 
@@ -57,10 +57,10 @@ public class Player {
 			case "key":
 				bool counted = int.TryParse(words[words.Length - 1], out n) && words.Length > 2;
 				if (!counted) n = 1;
-				var key = Input.KeyFromName(string.Join(" ", words.Skip(1).Take(words.Length - (counted ? 2 : 1))));
-				Input.SetKey(key, true);
+				var keys = string.Join(" ", words.Skip(1).Take(words.Length - (counted ? 2 : 1))).Split('+').Select(Input.KeyFromName).ToList();	// "end+right": held together
+				keys.ForEach(k => Input.SetKey(k, true));
 				Engine.Frames(n);
-				Input.SetKey(key, false);
+				keys.ForEach(k => Input.SetKey(k, false));
 				Engine.Frame();
 				break;
 			case "look": output.Write(Look()); break;
