@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +81,8 @@ public class BattleTests : Game {
 		look = PlayRound(Skull);
 		Assert.Contains("Winner: B_win", look);
 		Assert.Contains("image Score/Player 2 ones: frame 4", look);
+		var views = look.Split("cards seen by Split camera 2:");	// player 2 sees the skull too, beside the results' skull
+		if (setting == "4") Assert.Equal(Regex.Matches(views[0], @"turned, \w+ skull").Count, Regex.Matches(views[1], @"turned, \w+ skull").Count);
 		Assert.Contains("scene " + scene, Do("frames 1"));
 		WaitForTurn();
 		Pick(Any);

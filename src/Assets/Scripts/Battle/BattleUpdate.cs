@@ -1112,7 +1112,7 @@ public class BattleUpdate : MonoBehaviour {
 					}
 				}
 				if (cardType [delayDrawX, delayDrawY] == 2 && splitScreen == true) {
-					Animation anim = cardObj [delayDrawX, delayDrawY].GetComponentInChildren<Animation> ();
+					Animation anim = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].GetComponentInChildren<Animation> ();
 					anim.Play ("flip");
 				}
 				Sound.Play ("HiddenFlip", 1f, 0.1f);
