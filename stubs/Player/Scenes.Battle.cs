@@ -72,12 +72,12 @@ public static partial class Scenes {
 			specialText[i] = Add<MeshText>("Name", box);
 			specialText[2 + i] = Add<MeshText>("Cost", box);
 			specialText[4 + i] = Add<MeshText>("Description", box);
-			specialIcon[i] = SpriteObj("Icon", box);
+			specialIcon[i] = Sheet("Icon", box);
 			darken[i] = Hidden(At(Drawn("Too dear", box), 0, 0, -0.5f));
 		}
 		At(Obj("Specialexit", specialMenu), 13.5f, 1.5f, -8).AddComponent<BoxCollider>();
 		for (int i = 0; i < 5; i++) specialText[6 + i] = At(Add<MeshText>("Line " + (i + 1), helpMenu).gameObject, 3, 1 - i * 1.5f, -8).GetComponent<MeshText>();
-		for (int i = 0; i < 4; i++) specialIcon[2 + i] = At(SpriteObj("Icon " + (i + 1), helpMenu).gameObject, 1, 1 - i * 1.5f, -8).GetComponent<Sprite>();
+		for (int i = 0; i < 4; i++) specialIcon[2 + i] = At(Sheet("Icon " + (i + 1), helpMenu).gameObject, 1, 1 - i * 1.5f, -8).GetComponent<Sprite>();
 		At(Obj("Helpexit", helpMenu), 13.5f, 1.5f, -8).AddComponent<BoxCollider>();
 		specialText[11] = Add<MeshText>("Whose turn", gui[8]);
 		specialText[12] = At(Add<MeshText>("Score limit").gameObject, 5.6f, 2, -1).GetComponent<MeshText>();
@@ -101,7 +101,7 @@ public static partial class Scenes {
 		At(Drawn("Player 2 portrait", null, charMat[1]), 13.4f, -1, 1);
 		var scores = Obj("Score");
 		var digits = new[] { "Player 1 tens", "Player 1 ones", "Player 2 tens", "Player 2 ones", "Won by", "Stars", "Red fruits", "Blue fruits" }
-			.Select(n => SpriteObj(n, scores)).ToArray();
+			.Select(n => Sheet(n, scores)).ToArray();
 		for (int i = 0; i < 4; i++) At(digits[i].gameObject, i < 2 ? -2.6f + i * 0.5f : 13f + i % 2 * 0.5f, 1.8f, -1);
 		for (int i = 4; i < 6; i++) {
 			digits[i].transform.SetParent(gui[3].transform, false);
@@ -110,7 +110,7 @@ public static partial class Scenes {
 		}
 		At(digits[6].gameObject, 3, 1.8f, -1);
 		At(digits[7].gameObject, 8, 1.8f, -1);
-		var meters = new[] { SpriteObj("Power meter"), SpriteObj("Power meter 2") };
+		var meters = new[] { Sheet("Power meter"), Sheet("Power meter 2") };
 		At(meters[0].gameObject, -2.2f, -3.3f, -1);
 		At(meters[1].gameObject, 13.4f, -3.3f, split ? -1 : -100);	// behind the camera unless the screen is split
 		var glow = Enumerable.Range(1, 3).Select(i => Hidden(At(Drawn("Power glow " + i), -2.8f + i * 0.4f, -2.6f, -1))).ToArray();
@@ -144,18 +144,6 @@ public static partial class Scenes {
 		var g = Obj(name, parent);
 		g.AddComponent<MeshRenderer>().sharedMaterial = material ?? Mat(name.ToLower());
 		return g;
-	}
-
-	// a frame of a sprite sheet; the sheet's sizes must be known before the Sprite wakes
-	static Sprite SpriteObj(string name, GameObject parent = null) {
-		var g = Obj(name, parent);
-		g.SetActive(false);
-		g.AddComponent<MeshFilter>();
-		var s = g.AddComponent<Sprite>();
-		s.frameSizeX = s.frameSizeY = 32;
-		s.sourceW = s.sourceH = s.textureSize = 512;
-		g.SetActive(true);
-		return s;
 	}
 
 	static GameObject At(GameObject g, float x, float y, float z) {
