@@ -131,7 +131,8 @@ public class Player {
 		var images = new List<string>();
 		var cameras = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
 		var cards = Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<CardData>() != null).ToList();
-		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && Seen(g, cameras) && !cards.Any(c => Below(g, c)))) {
+		var onCards = new HashSet<GameObject>(cards.SelectMany(Subtree));	// told with their card
+		foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && Seen(g, cameras) && !onCards.Contains(g))) {
 			var name = (g.transform.parent == null ? "" : g.transform.parent.name + "/") + g.name;
 			var parts = g.GetComponents<Component>();
 			if (parts.All(c => c is Transform || c is Wiggle))
@@ -186,16 +187,17 @@ public class Player {
 		var model = card.GetComponentInChildren<Renderer>();
 		var colour = kind.Length < 2 ? "" : model != null && model.sharedMaterial.name == "no colour" ? "no colour" : kind[0];
 		var face = kind[kind.Length - 1];
-		var marks = Engine.Objects.Where(g => g != card && g != model?.gameObject && g.activeInHierarchy && Below(g, card) && Seen(g, cameras))
+		var marks = Subtree(card).Skip(1).Where(g => g != model?.gameObject && g.activeInHierarchy && Seen(g, cameras))
 			.Select(g => g.name.Replace("(Clone)", "") + (g.GetComponent<Renderer>()?.sharedMaterial?.name == "faint" ? " (faint)" : "")).ToList();
-		return (face == "taken" ? "taken by the other player" + (colour == "" ? "" : ", " + colour)
-			: card.GetComponentInChildren<Animation>().clip == "flip" ? ("turned, " + colour + " " + face).Replace(",  ", ", ") : "face down" + (colour == "" ? "" : ", " + colour))
+		var back = colour == "" ? "" : ", " + colour;
+		return (face == "taken" ? "taken by the other player" + back
+			: card.GetComponentInChildren<Animation>().clip == "flip" ? "turned, " + (colour + " " + face).Trim() : "face down" + back)
 			+ (marks.Count > 0 ? "; marks: " + string.Join(", ", marks) : "");
 	}
 
-	static bool Below(GameObject g, GameObject root) {
-		for (var t = g.transform; t != null; t = t.parent) if (t == root.transform) return true;
-		return false;
+	// an object and all below it
+	static IEnumerable<GameObject> Subtree(GameObject g) {
+		return new[] { g }.Concat(Enumerable.Range(0, g.transform.childCount).SelectMany(i => Subtree(g.transform.GetChild(i).gameObject)));
 	}
 
 	// drawn: a UI graphic (its canvas is on the screen), or, where there are cameras, in a camera's view on a layer it draws

@@ -116,9 +116,9 @@ public static partial class Scenes {
 		var glow = Enumerable.Range(1, 3).Select(i => Hidden(At(Drawn("Power glow " + i), -2.8f + i * 0.4f, -2.6f, -1))).ToArray();
 		var splitGui = new[] { Hidden(At(Drawn("Star-locked 2"), 13.4f, 0f, -1)), Hidden(At(Drawn("Silenced 2"), 13.4f, 0.5f, -1)) };
 
-		var main = Camera(split ? "Split camera 1" : "Main Camera", split ? ~(1 << 8 | 1 << 10) : ~(1 << 8));
-		main.gameObject.tag = "MainCamera";
-		var second = split ? Camera("Split camera 2", ~(1 << 8 | 1 << 9)) : null;
+		var at = new Vector3(5.6f, -2.6f, -13f);
+		var main = MainCamera(split ? "Split camera 1" : "Main Camera", at, 5f, split ? ~(1 << 8 | 1 << 10) : ~(1 << 8));
+		var second = split ? View("Split camera 2", at, 5f, ~(1 << 8 | 1 << 9)) : null;
 		Script<BattleUpdate>(Obj("Battle"), ("bData", db), ("cam", main), ("splitCam0", split ? main : null), ("splitCam1", second),
 			("flash", At(Drawn("Flash"), 5.6f, 20, -2.1f)), ("cardFolder", Obj("Cards")), ("cardFolder2", At(Obj("Cards 2"), 0, 0, 17)),
 			("cardPrefab", cards), ("sensePrefab", senses), ("charMat", charMat), ("cardMat", cardMat), ("tableMat", tableMat),
@@ -126,13 +126,6 @@ public static partial class Scenes {
 			("specialMenuPrefab", specialMenu), ("helpMenuPrefab", helpMenu), ("boardX", 8), ("boardY", 4), ("splitGui", splitGui),
 			("reactPrefab", react), ("reactRenderer", reactRenderer), ("reactTalk", reactTalk), ("specialText", specialText),
 			("specialIcon", specialIcon), ("specialDarken", darken));
-	}
-
-	static Camera Camera(string name, int mask) {
-		var cam = Add<Camera>(name);
-		cam.cullingMask = mask;
-		cam.transform.position = new Vector3(5.6f, -2.6f, -13f);
-		return cam;
 	}
 
 	static Material Mat(string name) {

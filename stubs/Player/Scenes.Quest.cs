@@ -46,7 +46,7 @@ public static partial class Scenes {
 		Script<QuestUpdate>(Obj("Quest"), ("player", player), ("folder", folder), ("itm", itm), ("heldSprite", slots),
 			("heldMarker", Sheet("Marker")), ("meldWindowSprite", Sheet("Picture", meld)), ("bkgSprite", Sheet("Backdrop")),
 			("controlWindow", controls), ("areaWindow", area), ("infoWindow", info), ("meldWindow", meld), ("boxWindow", box),
-			("roomText", Label("Room", area)), ("infoText", Label("Text", info)), ("boxMessage", Label("Message", box)),
+			("roomText", Add<MeshText>("Room", area)), ("infoText", Add<MeshText>("Text", info)), ("boxMessage", Add<MeshText>("Message", box)),
 			("boxYes", yes.AddComponent<MeshText>()), ("boxNo", no.AddComponent<MeshText>()));
 	}
 
@@ -110,7 +110,7 @@ public static partial class Scenes {
 			"vortex", "star bonus", "fruit row", "restrict", "restrict centre", "sparkle", "fruit hit", "spell cast", "skull hit" }
 			.Select(f => Add<ParticleSystem>(f, prefabs).gameObject).ToArray();
 		var spell = Obj("Spell", prefabs);
-		var gfx = Script<SpecialGfx>(spell, ("textTitle", Label("Title", spell)), ("textDesc", Label("Description", spell)));
+		var gfx = Script<SpecialGfx>(spell, ("textTitle", Add<MeshText>("Title", spell)), ("textDesc", Add<MeshText>("Description", spell)));
 
 		var hud = Obj("HUD");
 		var gui = new GameObject[15];
@@ -129,9 +129,9 @@ public static partial class Scenes {
 		for (int i = 0; i < 8; i++) if (digitNames[i] != null) digits[i] = Sheet(digitNames[i], hud);
 		var text = new MeshText[13];
 		var textNames = new[] { "Your HP", "Foe HP", "Your MP" };
-		for (int i = 6; i < 9; i++) text[i] = Label(textNames[i - 6], hud);
-		text[11] = Label("Turn", gui[8]);
-		text[12] = Label("Title", hud);
+		for (int i = 6; i < 9; i++) text[i] = Add<MeshText>(textNames[i - 6], hud);
+		text[11] = Add<MeshText>("Turn", gui[8]);
+		text[12] = Add<MeshText>("Title", hud);
 		Box("OpenSpecialMenu", hud, 5.6f, 2.6f, 3, 1);
 
 		var menu = Obj("Special menu");
@@ -140,9 +140,9 @@ public static partial class Scenes {
 		var darken = new GameObject[2];
 		for (int i = 0; i < 2; i++) {
 			var box = Box("Specialbox" + i, menu, 2 + i * 7, 1, 6, 4);
-			text[i] = Label("Name", box);
-			text[2 + i] = Label("Cost", box);
-			text[4 + i] = Label("Description", box);
+			text[i] = Add<MeshText>("Name", box);
+			text[2 + i] = Add<MeshText>("Cost", box);
+			text[4 + i] = Add<MeshText>("Description", box);
 			icons[i] = Sheet("Icon", box);
 			darken[i] = Obj("Too little mp", box);
 			darken[i].layer = 8;
@@ -161,16 +161,21 @@ public static partial class Scenes {
 	static void QuestEnd() {
 		MainCamera("Main Camera", new Vector3(0, 0, -10), 5f);
 		Button("Back to the title", null, 0, 0, -3);
-		Script<QuestEnd>(Obj("QuestEnd"), ("winText", Label("Score", null)));
+		Script<QuestEnd>(Obj("QuestEnd"), ("winText", Add<MeshText>("Score", null)));
 	}
 
 	// Unity's main camera, orthographic; it leaves layer 8 undrawn (the scripts hide things there)
-	static Camera MainCamera(string name, Vector3 position, float size) {
-		var cam = Add<Camera>(name);
+	static Camera MainCamera(string name, Vector3 position, float size, int mask = ~(1 << 8)) {
+		var cam = View(name, position, size, mask);
 		cam.tag = "MainCamera";
+		return cam;
+	}
+
+	static Camera View(string name, Vector3 position, float size, int mask) {
+		var cam = Add<Camera>(name);
 		cam.transform.position = position;
 		cam.orthographicSize = size;
-		cam.cullingMask = ~(1 << 8);
+		cam.cullingMask = mask;
 		return cam;
 	}
 
@@ -186,10 +191,6 @@ public static partial class Scenes {
 		var g = Box(name, parent, x, y, 1.6f, 1.2f);
 		Script<QuestButton>(g, ("key", key), ("keyLock", keyLock));
 		return g;
-	}
-
-	static MeshText Label(string name, GameObject parent) {
-		return Obj(name, parent).AddComponent<MeshText>();
 	}
 
 	// a picture from a sheet of 32-pixel frames, 8 a row; named null, it is on the given object itself
