@@ -58,14 +58,12 @@ public abstract class Game : IDisposable {
 		return Engine.SceneName;
 	}
 
-	// Plays the story as a person would: taps through each line and takes the given choice, until another scene is loaded.
+	// Plays the story as a person would: taps through each line and takes the given choice, until another scene is loaded;
+	// onScreen gets what look prints at each line and choice.
 	protected string PlayStory(int choice, Action<string> onScreen = null) {
 		for (int i = 0; i < 20000 && Engine.SceneName == "Story"; i++) {
-			if (Shown("Choices")) player.Do(choice == 0 ? "press FirstChoice" : "press SecondChoice");
-			else {
-				if (Shown("Tap")) onScreen?.Invoke(player.Look());
-				player.Do("tap");
-			}
+			if (Shown("Choices") || Shown("Tap")) onScreen?.Invoke(player.Look());
+			player.Do(Shown("Choices") ? (choice == 0 ? "press FirstChoice" : "press SecondChoice") : "tap");
 		}
 		return Engine.SceneName;
 	}

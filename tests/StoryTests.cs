@@ -78,6 +78,7 @@ public class CampaignTests : Game {
 		Assert.Equal("Almanac", PlayStory(choice, screens.Add));
 		Assert.Contains(screens, s => s.Replace("\n    ", " ").Contains("text Text: " + line));
 		Assert.Contains(screens, s => s.Contains("text Name: Dea"));
+		Assert.Contains(screens, s => s.Contains("text FirstChoice/Label: Get genetic treatment\n  text SecondChoice/Label: Keep it real"));
 		Assert.Equal(character, Progress.String("Character"));
 		Assert.Equal("Almanac", Progress.String("Dialogue"));
 	}

@@ -187,6 +187,7 @@ namespace UnityEngine {
 			return Load(path, typeof(T)) as T;
 		}
 		static Object Load(string path, Type type) {
+			if (path.EndsWith("/")) return null;
 			if (!assets.TryGetValue(path + ":" + type.Name, out var a)) {
 				a = (Object)Activator.CreateInstance(type, true);
 				a.name = path.Substring(path.LastIndexOf('/') + 1);

@@ -4,7 +4,8 @@ namespace UnityEngine.UI {
 		public Color color = Color.white;
 	}
 	public class Text : Graphic {
-		public string text = "";
+		string content = "";
+		public string text { get { return content; } set { content = value ?? ""; } }
 	}
 	public class Image : Graphic { }
 	public class RawImage : Graphic {
