@@ -198,14 +198,19 @@ public class TournamentTests : Game {
 	public void AStoryTournamentEndsInItsWinOrLoseDialogueAndGivesPoints(bool playerWins, string dialogue) {
 		Progress.Set("Character", "A");
 		Progress.Set("Dialogue", "Nerdshop");
-		int before = Progress.Standings.Entries.Sum(e => e.Points);
+		int before = Progress.Standings.Entries.Sum(e => e.Points), favourite = Progress.Standings.Get("Nicebad").Points;
 		Engine.LoadScene("Story");
 		Assert.Equal("Tournament", PlayStory(0));
-		Assert.Equal(25, Tournament.Current.ScoreLimit);
+		var data = Tournament.Current;
+		Assert.Equal(25, data.ScoreLimit);
 		Assert.Equal(playerWins ? 2 : 1, RunBracket(playerWins, "Story"));
 		Progress.Load();
 		Assert.Equal(dialogue, Progress.String("Dialogue"));
 		Assert.Equal(playerWins ? 20 : 0, Progress.Standings.Get("A").Points);
+		if (!playerWins) {	// the flagged entrant (4/16) takes the cup
+			Assert.Equal("Nicebad", data.Competitors[data.Champion].Name);
+			Assert.Equal(favourite + 20, Progress.Standings.Get("Nicebad").Points);
+		}
 		Assert.Equal(before + 25, Progress.Standings.Entries.Sum(e => e.Points));
 	}
 

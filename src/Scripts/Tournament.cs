@@ -159,7 +159,10 @@ public class Tournament : MonoBehaviour {
 			if(Competitors[a].Human)
 				return Pending;
 			float sa = Competitors[a].Strength, sb = Competitors[b].Strength;
-			Pending.Won(Random.Range(0f, sa + sb) < sa ? 0 : 1);
+			if(Competitors[a].Favourite != Competitors[b].Favourite)
+				Pending.Won(Competitors[a].Favourite ? 0 : 1);
+			else
+				Pending.Won(Random.Range(0f, sa + sb) < sa ? 0 : 1);
 			return null;
 		}
 
@@ -187,11 +190,13 @@ public class Tournament : MonoBehaviour {
 			// ai: 3 = human; -1 = default level 1; otherwise 0x10 is a strong-opponent flag (16, 18) over level = ai & 3, clamped to 0..2.
 			public int Level { get { return AI < 0 ? 1 : Mathf.Clamp(AI & 3, 0, 2); } }
 
-			// Computer-vs-computer odds: level 1 is BattleUpdate's noisiest AI, 0 next, 2 the sharpest; strong flag and standing points add.
+			public bool Favourite { get { return AI > 0 && (AI & 0x10) != 0; } }
+
+			// Computer-vs-computer odds (level 1 noisiest, 0 next, 2 sharpest; flag and points add), but a lone 0x10 favourite always wins.
 			public float Strength {
 				get {
 					float s = 1f + (Level == 1 ? 0 : Level == 0 ? 1 : 2);
-					if(AI > 0 && (AI & 0x10) != 0)
+					if(Favourite)
 						s += 2f;
 					return s + Mathf.Max(0, Standing.Points) / 100f;
 				}
