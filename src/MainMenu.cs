@@ -204,7 +204,7 @@ public class MainMenu : MonoBehaviour {
 		logo.gameObject.SetActive(true);
 		while (c3 < t3) {
 			c3 += Time.deltaTime;
-			logoMat.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, c3 / t3));
+			logoMat.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0.5f * c3 / t3));
 			if (Input.GetMouseButtonUp(0)) {
 				break;
 			}

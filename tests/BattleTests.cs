@@ -150,4 +150,23 @@ public class BattleTests : Game {
 		WaitForTurn();
 		Assert.Contains("; marks: peek", player.Look());	// the card the computer took last
 	}
+
+	[Fact]
+	public void SugarRushFlagsJustTheEmptyCardsWithThreeFruitsAroundAndNoSkull() {
+		Progress.Set("MetWasp", 1);
+		QuickGame("press PlayerLeft");	// Wasp
+		WaitForTurn();
+		Utility.MainData.power[0] = 2;
+		Do("click OpenSpecialMenu", "click Specialbox0", "frames 20");
+		Assert.Equal(0, Utility.MainData.power[0]);
+		WaitForTurn();
+		var know = Get<KnownInfo[,]>("cardKnow");
+		var type = Get<int[,]>("cardType");
+		var near = Get<int[,]>("cardFruitsNear");
+		for (int y = 0; y < Find<BattleUpdate>().boardY; y++)
+			for (int x = 0; x < Find<BattleUpdate>().boardX; x++) {
+				Assert.Equal(type[x, y] == 0 && near[x, y] > 2, know[x, y].sugar[0]);
+				Assert.False(type[x, y] == Skull && know[x, y].safe[0]);
+			}
+	}
 }

@@ -53,6 +53,8 @@ public class QuestTests : Game {
 	[Fact]
 	public void J14_AWallStopsTheDoorTakesItsKeyItemsArePickedSwappedThrownAndMelded() {
 		Begin();
+		Assert.Contains("text Info/Text: knife.", Do("key q"));	// q: the first equipment slot
+		Do("key q");
 		Assert.Contains("text Area/Room: yellowall x41 y2", Walk("right", "right", "up"));	// south is a wall
 		Walk("left", "up");
 		Do("key return");

@@ -28,7 +28,8 @@ public class QuickTournamentMenu : MonoBehaviour
 	private void ai(int i, int ai)
 	{
 		aisettings[i] = ai;
-		Sound.Play("Tap");
+		if (!mute)
+			Sound.Play("Tap");
 	}
 
 	public void AIOption0(int option)

@@ -1383,11 +1383,11 @@ public class QuestBattleUpdate : MonoBehaviour {
 					}
 				}
 
-				if(colorRisk[0] != 0){
+				if(colorRisk[0] != 0 && !mData.noColor[turn]){
 					colorRisk[0] = Mathf.FloorToInt(100*((float)redSkulls/(float)colorRisk[0]));
 				}
 				
-				if(colorRisk[1] != 0){
+				if(colorRisk[1] != 0 && !mData.noColor[turn]){
 					colorRisk[1] = Mathf.FloorToInt(100*((float)blueSkulls/(float)colorRisk[1]));
 				}
 
@@ -2301,7 +2301,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 						statusRestrict[opponent] = false;
 
-						if(turn == 0 || mData.difficulty == 3){
+						if(opponent == 0 || mData.difficulty == 3){
 							Destroy(restrictFx);
 						}
 
@@ -2710,7 +2710,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						if(cardListMax>0){
 
 							
-							tempx = Random.Range(0,cardListMax-1);
+							tempx = Random.Range(0,cardListMax);
 							if(turn == 0 || mData.difficulty == 3){						
 								var mh = Instantiate(fx[1],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
 								mh.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
@@ -2746,7 +2746,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						}
 
 						if(cardListMax > 0){
-							tempx = Random.Range(0,cardListMax-1);
+							tempx = Random.Range(0,cardListMax);
 							
 
 							cardKnow[cardList[tempx,0],cardList[tempx,1]].fruit[turn] = true;
@@ -2781,7 +2781,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						}
 
 						if(cardListMax > 0){
-							tempx = Random.Range(0,cardListMax-1);
+							tempx = Random.Range(0,cardListMax);
 							
 
 							cardKnow[cardList[tempx,0],cardList[tempx,1]].skull[turn] = true;
@@ -2822,7 +2822,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						}
 
 						if(cardListMax > 0){
-							tempx = Random.Range(0,cardListMax-1);
+							tempx = Random.Range(0,cardListMax);
 							
 
 							cardKnow[cardList[tempx,0],cardList[tempx,1]].star[turn] = true;
@@ -2997,7 +2997,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 								
 							}
 							
-							if(cardType[graveX,graveY] > 0 && cardType[graveX,graveY] < 4){
+							if(cardType[graveX,graveY] > -1 && cardType[graveX,graveY] < 4){
 								if(turn == 0 || mData.difficulty == 3){
 									var mh2 = Instantiate(fx[1+cardType[graveX,graveY]],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
 									mh2.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
@@ -3207,10 +3207,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 										mh.transform.Translate(-0.02f,0.012f,-2f);
 									}
 							
+									cardKnow[x,y].safe[turn] = true;
+									cardKnow[x,y].sugar[turn] = true;
 								}
-
-								cardKnow[x,y].safe[turn] = true;
-								cardKnow[x,y].sugar[turn] = true;
 							}
 						}
 					}

@@ -229,8 +229,8 @@ public class Campaign : MonoBehaviour {
 
     private IEnumerator write(string str, bool god = false) {
         var s = string.Empty;
-        str = forceNewLines(str);
         str = str.Replace("%N", Progress.Name);
+        str = forceNewLines(str);
         str = str.Replace("$$", "$");
         var fastmode = false;
         var txi = 0;

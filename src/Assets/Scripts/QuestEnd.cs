@@ -59,7 +59,7 @@ public class QuestEnd : MonoBehaviour {
 
 	private void FixedUpdate()
 	{
-		if (time<20) winText.Write(""+(battlesWon+1)+" victories|"+battlesLost+" defeats|"+steps+" steps taken", 1);
+		if (time<20 && File.Exists(path)) winText.Write(""+(battlesWon+1)+" victories|"+battlesLost+" defeats|"+steps+" steps taken", 1);
 		time++;
 		if (time>10 && Input.GetMouseButton(0)){
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);

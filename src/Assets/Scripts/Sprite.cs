@@ -250,7 +250,7 @@ public class Sprite : MonoBehaviour {
                 if (animations[anim].after == Afters.gotoanimX) {
                     SetAnim(animations[anim].afterX, true);
                 }
-                if (animations[anim].after == Afters.destroy) {
+                else if (animations[anim].after == Afters.destroy) {
                     markedForDestroy = true;
                 }
             }

@@ -276,12 +276,12 @@ public class QuestUpdate : MonoBehaviour
 			if(Input.GetKey("6")) { key = 15; }
 			if(Input.GetKey("7")) { key = 16; }
 			if(Input.GetKey("8")) { key = 17; }
-			if(Input.GetKey("q")) { key = 17; }
-			if(Input.GetKey("w")) { key = 18; }
-			if(Input.GetKey("e")) { key = 19; }
-			if(Input.GetKey("r")) { key = 20; }
-			if(Input.GetKey("9")) { key = 21; }
-			if(Input.GetKey("0")) { key = 22; }
+			if(Input.GetKey("q")) { key = 18; }
+			if(Input.GetKey("w")) { key = 19; }
+			if(Input.GetKey("e")) { key = 20; }
+			if(Input.GetKey("r")) { key = 21; }
+			if(Input.GetKey("9")) { key = 22; }
+			if(Input.GetKey("0")) { key = 23; }
 			if(Input.GetKey("m")) { key = 9; }
 			if(key > 1) { keyLock = true; }
 

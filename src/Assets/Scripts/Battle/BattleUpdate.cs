@@ -1432,10 +1432,10 @@ public class BattleUpdate : MonoBehaviour {
 						}
 					}
 				}
-				if (colorRisk [0] != 0) {
+				if (colorRisk [0] != 0 && mData.noColor [turn] == false) {
 					colorRisk [0] = Mathf.FloorToInt (100f * ((float)redSkulls / (float)colorRisk [0]));
 				}
-				if (colorRisk [1] != 0) {
+				if (colorRisk [1] != 0 && mData.noColor [turn] == false) {
 					colorRisk [1] = Mathf.FloorToInt (100f * ((float)blueSkulls / (float)colorRisk [1]));
 				}
 				if (mData.noColor [turn] == true) {
@@ -2091,7 +2091,7 @@ public class BattleUpdate : MonoBehaviour {
 					}
 					if (tempx < 1) {
 						statusRestrict [opponent] = false;
-						if (turn == 0 || mData.difficulty == 3) {
+						if (opponent == 0 || mData.difficulty == 3) {
 							Object.Destroy (restrictFx);
 						}
 					}
@@ -2476,7 +2476,7 @@ public class BattleUpdate : MonoBehaviour {
 							}
 						}
 						if (cardListMax > 0) {
-							tempx = Random.Range (0, cardListMax - 1);
+							tempx = Random.Range (0, cardListMax);
 							if (turn == 0 || mData.difficulty == 3) {
 								GameObject ff = Object.Instantiate (fx [1], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
 								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
@@ -2506,7 +2506,7 @@ public class BattleUpdate : MonoBehaviour {
 							}
 						}
 						if (cardListMax > 0) {
-							tempx = Random.Range (0, cardListMax - 1);
+							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].fruit [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
 								GameObject ff = Object.Instantiate (fx [2], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
@@ -2534,7 +2534,7 @@ public class BattleUpdate : MonoBehaviour {
 							}
 						}
 						if (cardListMax > 0) {
-							tempx = Random.Range (0, cardListMax - 1);
+							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].skull [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
 								GameObject ff = Object.Instantiate (fx [3], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
@@ -2564,7 +2564,7 @@ public class BattleUpdate : MonoBehaviour {
 							}
 						}
 						if (cardListMax > 0) {
-							tempx = Random.Range (0, cardListMax - 1);
+							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].star [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
 								GameObject ff = Object.Instantiate (fx [4], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
@@ -2676,7 +2676,7 @@ public class BattleUpdate : MonoBehaviour {
 								ff.transform.Translate (-0.02f, 0.012f, -2f);
 								ff.layer = 9 + turn;
 							}
-							if (cardType [graveX, graveY] > 0 && cardType [graveX, graveY] < 4) {
+							if (cardType [graveX, graveY] > -1 && cardType [graveX, graveY] < 4) {
 								if (turn == 0 || mData.difficulty == 3) {
 									GameObject ff = Object.Instantiate (fx [1 + cardType [graveX, graveY]], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
 									ff.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
@@ -2841,9 +2841,9 @@ public class BattleUpdate : MonoBehaviour {
 										ff.transform.Translate (-0.02f, 0.012f, -2f);
 										ff.layer = 9 + turn;
 									}
+									cardKnow [k, j].safe [turn] = true;
+									cardKnow [k, j].sugar [turn] = true;
 								}
-								cardKnow [k, j].safe [turn] = true;
-								cardKnow [k, j].sugar [turn] = true;
 							}
 						}
 					}
