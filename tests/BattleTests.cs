@@ -163,8 +163,9 @@ public class BattleTests : Game {
 		var know = Get<KnownInfo[,]>("cardKnow");
 		var type = Get<int[,]>("cardType");
 		var near = Get<int[,]>("cardFruitsNear");
-		for (int y = 0; y < Find<BattleUpdate>().boardY; y++)
-			for (int x = 0; x < Find<BattleUpdate>().boardX; x++) {
+		var battle = Find<BattleUpdate>();
+		for (int y = 0; y < battle.boardY; y++)
+			for (int x = 0; x < battle.boardX; x++) {
 				Assert.Equal(type[x, y] == 0 && near[x, y] > 2, know[x, y].sugar[0]);
 				Assert.False(type[x, y] == Skull && know[x, y].safe[0]);
 			}
