@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
 
+// Data file is just code.
+// Contains all the scripted, over-the-top content of the dialogue scenes.
+
 public class Dialogue {
 	
 	protected bool Alf { get { return Progress.String("Character") == "A"; } }
