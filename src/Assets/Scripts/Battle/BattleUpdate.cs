@@ -3052,32 +3052,32 @@ public class BattleUpdate : MonoBehaviour {
 	}
 
 	public void updatePower () {
-		int gFrame = turn;
+		int shownPlayer = turn;
 		if (mData.difficulty != 3) {
-			gFrame = 0;
+			shownPlayer = 0;
 		}
-		if (mData.power [gFrame] < 1) {
+		if (mData.power [shownPlayer] < 1) {
 			powerMeter [0].SetGfxFrame (0, false, false, true);
 		}
-		if (bData.character [mData.chara [gFrame]].powerType == 1 && mData.power [gFrame] > 0) {
-			powerMeter [0].SetGfxFrame (mData.power [gFrame], false, false, true);
+		if (bData.character [mData.chara [shownPlayer]].powerType == 1 && mData.power [shownPlayer] > 0) {
+			powerMeter [0].SetGfxFrame (mData.power [shownPlayer], false, false, true);
 		}
-		if (bData.character [mData.chara [gFrame]].powerType == 2 && mData.power [gFrame] > 0) {
-			powerMeter [0].SetGfxFrame (mData.power [gFrame] + 5, false, false, true);
+		if (bData.character [mData.chara [shownPlayer]].powerType == 2 && mData.power [shownPlayer] > 0) {
+			powerMeter [0].SetGfxFrame (mData.power [shownPlayer] + 5, false, false, true);
 		}
-		if (bData.character [mData.chara [gFrame]].powerType == 3 && mData.power [gFrame] > 0) {
-			powerMeter [0].SetGfxFrame (mData.power [gFrame] + 11, false, false, true);
+		if (bData.character [mData.chara [shownPlayer]].powerType == 3 && mData.power [shownPlayer] > 0) {
+			powerMeter [0].SetGfxFrame (mData.power [shownPlayer] + 11, false, false, true);
 		}
 		powerGlow [0].layer = 8;
 		powerGlow [1].layer = 8;
 		powerGlow [2].layer = 8;
-		if (mData.power [gFrame] > 0) {
+		if (mData.power [shownPlayer] > 0) {
 			powerGlow [0].layer = 0;
 		}
-		if (mData.power [gFrame] > 1) {
+		if (mData.power [shownPlayer] > 1) {
 			powerGlow [1].layer = 0;
 		}
-		if (mData.power [gFrame] > 2) {
+		if (mData.power [shownPlayer] > 2) {
 			powerGlow [2].layer = 0;
 		}
 		if (splitScreen == true) {
