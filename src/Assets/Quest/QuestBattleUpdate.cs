@@ -869,16 +869,16 @@ public class QuestBattleUpdate : MonoBehaviour {
 				for(int i = 0; i<2; i++){
 					if(startSafeCard[i] > -1){
 						if(i == 0 && playerSense[i] != 1){
-							var mh = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),boardY - 1].transform.position,Quaternion.identity) as GameObject;
-							mh.transform.parent = cardObj[startSafeCard[i]+(i*10),boardY - 1].transform;
-							mh.transform.Translate(0,-0.2f,-1);
+							var fxObj = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),boardY - 1].transform.position,Quaternion.identity) as GameObject;
+							fxObj.transform.parent = cardObj[startSafeCard[i]+(i*10),boardY - 1].transform;
+							fxObj.transform.Translate(0,-0.2f,-1);
 						}
 
 						if(i == 1 && mData.difficulty == 3 && playerSense[i] != 1){
 							Debug.Log("safe1:" + startSafeCard[i]);
-							var mh = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform.position,Quaternion.identity) as GameObject;
-							mh.transform.parent = cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform;
-							mh.transform.Translate(0,-0.2f,-1);
+							var fxObj = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform.position,Quaternion.identity) as GameObject;
+							fxObj.transform.parent = cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform;
+							fxObj.transform.Translate(0,-0.2f,-1);
 						}
 					}
 				}
@@ -969,13 +969,13 @@ public class QuestBattleUpdate : MonoBehaviour {
 				
 				if(mData.ruleSet == 2 && cardType[delayDrawX,delayDrawY] == 3){
 							
-					var mh = Instantiate(fx[4],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-					mh.transform.parent = cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform;
-					mh.transform.Translate(-0.02f,0.012f,-2f);
+					var fxObj = Instantiate(fx[4],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+					fxObj.transform.parent = cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform;
+					fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
-					var mh2 = Instantiate(fx[10],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-					mh2.transform.parent = cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform;
-					mh2.transform.Translate(-0.02f,0.012f,-2f);
+					var fxObj2 = Instantiate(fx[10],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+					fxObj2.transform.parent = cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform;
+					fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 
 				}
 
@@ -1280,13 +1280,13 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							if(mData.ruleSet == 2 && cardType[tempx,tempy] == 3){
 							
-								var mh = Instantiate(fx[4],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[tempx+(turn*10),tempy+(turn*6)].transform;
-								mh.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj = Instantiate(fx[4],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[tempx+(turn*10),tempy+(turn*6)].transform;
+								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
-								var mh2 = Instantiate(fx[10],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh2.transform.parent = cardObj[tempx+(turn*10),tempy+(turn*6)].transform;
-								mh2.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj2 = Instantiate(fx[10],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj2.transform.parent = cardObj[tempx+(turn*10),tempy+(turn*6)].transform;
+								fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 
 								cardKnow[tempx,tempy].star[opponent] = true;
 
@@ -2000,13 +2000,13 @@ public class QuestBattleUpdate : MonoBehaviour {
 				//VORTEX
 				if(statusControl[opponent] && controlX>-1 && !placedVortex){
                                             
-				    var mh = Instantiate(fx[9],cardObj[controlX,controlY].transform.position,Quaternion.identity) as GameObject;
-				    mh.transform.parent = cardObj[controlX,controlY].transform;
-				    mh.transform.Translate(-0.02f,0.012f,-6f);
+				    var fxObj = Instantiate(fx[9],cardObj[controlX,controlY].transform.position,Quaternion.identity) as GameObject;
+				    fxObj.transform.parent = cardObj[controlX,controlY].transform;
+				    fxObj.transform.Translate(-0.02f,0.012f,-6f);
 
-				    var mh2 = Instantiate(fx[0],cardObj[controlX,controlY].transform.position,Quaternion.identity) as GameObject;
-				    mh2.transform.parent = cardObj[controlX,controlY].transform;
-				    mh2.transform.Translate(-0.02f,0.012f,-2f);
+				    var fxObj2 = Instantiate(fx[0],cardObj[controlX,controlY].transform.position,Quaternion.identity) as GameObject;
+				    fxObj2.transform.parent = cardObj[controlX,controlY].transform;
+				    fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 				    
 					
 					placedVortex = true;
@@ -2078,13 +2078,13 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 							if(mData.ruleSet == 2 && cardType[aiCardX,aiCardY] == 3){
 							
-								var mh = Instantiate(fx[4],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[aiCardX,aiCardY].transform;
-								mh.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj = Instantiate(fx[4],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[aiCardX,aiCardY].transform;
+								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
-								var mh2 = Instantiate(fx[10],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity) as GameObject;
-								mh2.transform.parent = cardObj[aiCardX,aiCardY].transform;
-								mh2.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj2 = Instantiate(fx[10],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity) as GameObject;
+								fxObj2.transform.parent = cardObj[aiCardX,aiCardY].transform;
+								fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 
 							}
 
@@ -2205,18 +2205,18 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							if(cardType[x,y] == 1 && cardOwner[x,y] == tempx){
 								
-								var mh = Instantiate(fx[0],transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = transform.root;
+								var fxObj = Instantiate(fx[0],transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = transform.root;
 
 								if(mData.difficulty != 3){
-									mh.transform.position = cardObj[x,y].transform.position;
+									fxObj.transform.position = cardObj[x,y].transform.position;
 								}
 								if(mData.difficulty == 3){
-									mh.transform.position = cardObj[x+turn*10,y+turn*6].transform.position;
+									fxObj.transform.position = cardObj[x+turn*10,y+turn*6].transform.position;
 
 								}
 								
-								mh.transform.Translate(0,0,-1);
+								fxObj.transform.Translate(0,0,-1);
 							}
 						}
 					}
@@ -2497,9 +2497,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 				
 				scoreDigit[6+turn].SetGfxFrame(mData.battleSprite[turn]*2+1,false,false,true);
 				
-				var mh = Instantiate(fx[16],scoreDigit[6+turn].transform.position,Quaternion.identity) as GameObject;
-				mh.transform.Translate(0f,0f,-2f);
-				Destroy(mh,3f );
+				var fxObj = Instantiate(fx[16],scoreDigit[6+turn].transform.position,Quaternion.identity) as GameObject;
+				fxObj.transform.Translate(0f,0f,-2f);
+				Destroy(fxObj,3f );
 				
 			}
 
@@ -2712,9 +2712,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							tempx = Random.Range(0,cardListMax);
 							if(turn == 0 || mData.difficulty == 3){						
-								var mh = Instantiate(fx[1],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
-								mh.transform.Translate(0,-0.2f,-1);
+								var fxObj = Instantiate(fx[1],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
+								fxObj.transform.Translate(0,-0.2f,-1);
 							}
 
 							cardKnow[cardList[tempx,0],cardList[tempx,1]].safe[turn] = true;
@@ -2752,9 +2752,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 							cardKnow[cardList[tempx,0],cardList[tempx,1]].fruit[turn] = true;
 							
 							if(turn == 0 || mData.difficulty == 3){
-								var mh = Instantiate(fx[2],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
-								mh.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj = Instantiate(fx[2],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
+								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 							}
 						}
 					}
@@ -2788,9 +2788,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 							if(turn == 0 || mData.difficulty == 3){
 								
-								var mh = Instantiate(fx[3],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
-								mh.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj = Instantiate(fx[3],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
+								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 							}
 
 						}
@@ -2829,9 +2829,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 							if(turn == 0 || mData.difficulty == 3){
 								
-								var mh = Instantiate(fx[4],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
-								mh.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj = Instantiate(fx[4],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
+								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 							}
 
 						}
@@ -2868,9 +2868,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 					if(sp.effect[i] == SpecialData.Effect.peekLatest && lastDrawX > -1 && lastDrawY > -1){
 						
 						if(turn == 0 || mData.difficulty == 3){
-							var mh = Instantiate(fx[7],cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-							mh.transform.parent = cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform;
-							mh.transform.Translate(-0.02f,0.012f,-2f);
+							var fxObj = Instantiate(fx[7],cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+							fxObj.transform.parent = cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform;
+							fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
 							showHints(turn,lastDrawX,lastDrawY,0,true);
 						}
@@ -2900,9 +2900,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardOwner[x,y] == opponent){
 
 									if(turn == 0 || mData.difficulty == 3){
-										var mh = Instantiate(fx[7],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-										mh.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
-										mh.transform.Translate(-0.02f,0.012f,-2f);
+										var fxObj = Instantiate(fx[7],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										fxObj.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
+										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
 										showHints(turn,x,y,0,true);
 									}
@@ -2937,9 +2937,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardOwner[x,y] == turn){
 
 									if(opponent == 0 || mData.difficulty == 3){
-										var mh = Instantiate(fx[7],cardObj[x+(opponent*10),y+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
-										mh.transform.parent = cardObj[x+(opponent*10),y+(opponent*6)].transform;
-										mh.transform.Translate(-0.02f,0.012f,-2f);
+										var fxObj = Instantiate(fx[7],cardObj[x+(opponent*10),y+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
+										fxObj.transform.parent = cardObj[x+(opponent*10),y+(opponent*6)].transform;
+										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
 										showHints(opponent,x,y,0,true);
 									}
@@ -2973,9 +2973,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardType[x,y] == 2 || cardType[x,y] == 1){
 
 									if(turn == 0 || mData.difficulty == 3){
-										var mh = Instantiate(fx[5],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-										mh.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
-										mh.transform.Translate(-0.02f,0.012f,-2f);
+										var fxObj = Instantiate(fx[5],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										fxObj.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
+										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 									}
 									
 									
@@ -2991,17 +2991,17 @@ public class QuestBattleUpdate : MonoBehaviour {
 						
 						if(graveX >-1 && graveY > -1){					
 							if(turn == 0 || mData.difficulty == 3){
-								var mh = Instantiate(fx[6],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
-								mh.transform.Translate(-0.02f,0.012f,-2f);
+								var fxObj = Instantiate(fx[6],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
+								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 								
 							}
 							
 							if(cardType[graveX,graveY] > -1 && cardType[graveX,graveY] < 4){
 								if(turn == 0 || mData.difficulty == 3){
-									var mh2 = Instantiate(fx[1+cardType[graveX,graveY]],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-									mh2.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
-									mh2.transform.Translate(-0.02f,0.012f,-2f);
+									var fxObj2 = Instantiate(fx[1+cardType[graveX,graveY]],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+									fxObj2.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
+									fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 								}
 
 								if(cardType[graveX,graveY] == 0){
@@ -3186,8 +3186,8 @@ public class QuestBattleUpdate : MonoBehaviour {
 						if(!knowFruitRow[turn]){
 							if(turn == 0 || mData.difficulty == 3){
 								
-								var mh = Instantiate(fx[11],cardObj[(turn*10),bestFruitRow+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-								mh.transform.Translate(6*(1),0.012f,9);
+								var fxObj = Instantiate(fx[11],cardObj[(turn*10),bestFruitRow+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								fxObj.transform.Translate(6*(1),0.012f,9);
 
 							}
 						}
@@ -3202,9 +3202,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardFruitsNear[x,y]>2 && cardType[x,y] == 0){
 									
 									if(mData.difficulty == 3 || turn == 0){
-										var mh = Instantiate(fx[14],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
-										mh.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
-										mh.transform.Translate(-0.02f,0.012f,-2f);
+										var fxObj = Instantiate(fx[14],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										fxObj.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
+										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 									}
 							
 									cardKnow[x,y].safe[turn] = true;
@@ -3474,10 +3474,10 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 		
 		if(turn == 0){
-			var mnl = Instantiate(fx[14],specialText[8].transform.position,Quaternion.identity) as GameObject;
+			var fxObj = Instantiate(fx[14],specialText[8].transform.position,Quaternion.identity) as GameObject;
 
-			mnl.transform.Translate(.8f,0.3f,-2f);
-			Destroy(mnl,3f );
+			fxObj.transform.Translate(.8f,0.3f,-2f);
+			Destroy(fxObj,3f );
 		}
 
 
@@ -3513,9 +3513,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 		if(dam > -1){
 			
-			var mnl = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity) as GameObject;
-			mnl.transform.Translate(0f,0f,-2f);
-			Destroy(mnl,3f );
+			var fxObj = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity) as GameObject;
+			fxObj.transform.Translate(0f,0f,-2f);
+			Destroy(fxObj,3f );
 
 			screenShake = 8;
 			screenFlash = 6;
@@ -3523,9 +3523,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 
 		if(dam < 0){
-			var mnl = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity) as GameObject;
-			mnl.transform.Translate(0f,0f,-2f);
-			Destroy(mnl,3f );
+			var fxObj = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity) as GameObject;
+			fxObj.transform.Translate(0f,0f,-2f);
+			Destroy(fxObj,3f );
 
 			screenFlash = 6;
 			Sound.Play("Points",1f,0.1f);
@@ -3582,19 +3582,19 @@ public class QuestBattleUpdate : MonoBehaviour {
 			if(p == 0 || mData.difficulty == 3){
 					
 				if(cardFruitsNear[x,y]>0){
-					var mh = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-					mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+					var senseObj = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
-					mh.transform.localPosition = new Vector3(-0.26f,0f,0.55f);
-					mh.transform.localEulerAngles = new Vector3(0f,0,0);
+					senseObj.transform.localPosition = new Vector3(-0.26f,0f,0.55f);
+					senseObj.transform.localEulerAngles = new Vector3(0f,0,0);
 					
 					if(mData.ruleSet == 4){
-						mh.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
+						senseObj.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
 					}
 
 					if(faint){
 
-						var newRenderer = mh.GetComponentInChildren<Renderer>();
+						var newRenderer = senseObj.GetComponentInChildren<Renderer>();
 						
 						if(newRenderer != null){
 							newRenderer.material = cardMat[2];
@@ -3602,19 +3602,19 @@ public class QuestBattleUpdate : MonoBehaviour {
 					}
 				}
 				if(cardFruitsNear[x,y]>1){
-					var mh = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-					mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+					var senseObj = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
-					mh.transform.localPosition = new Vector3(0.26f,0f,0.55f);
-					mh.transform.localEulerAngles = new Vector3(0f,0,0);
+					senseObj.transform.localPosition = new Vector3(0.26f,0f,0.55f);
+					senseObj.transform.localEulerAngles = new Vector3(0f,0,0);
 					
 					if(mData.ruleSet == 4){
-						mh.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
+						senseObj.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
 					}
 
 					if(faint){
 
-						var newRenderer = mh.GetComponentInChildren<Renderer>();
+						var newRenderer = senseObj.GetComponentInChildren<Renderer>();
 						
 						if(newRenderer != null){
 							newRenderer.material = cardMat[2];
@@ -3622,19 +3622,19 @@ public class QuestBattleUpdate : MonoBehaviour {
 					}
 				}
 				if(cardSkullsNear[x,y]>0){
-					var mh = Instantiate(sensePrefab[1],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-					mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+					var senseObj = Instantiate(sensePrefab[1],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
-					mh.transform.localPosition = new Vector3(0f,0,-0.5f);
-					mh.transform.localEulerAngles = new Vector3(0f,0,0);
+					senseObj.transform.localPosition = new Vector3(0f,0,-0.5f);
+					senseObj.transform.localEulerAngles = new Vector3(0f,0,0);
 
 					if(mData.ruleSet == 4){
-						mh.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
+						senseObj.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
 					}
 
 					if(faint){
 
-						var newRenderer = mh.GetComponentInChildren<Renderer>();
+						var newRenderer = senseObj.GetComponentInChildren<Renderer>();
 						
 						if(newRenderer != null){
 							newRenderer.material = cardMat[2];
@@ -3643,19 +3643,19 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 				}
 				if(cardStarsNear[x,y]>0){
-					var mh = Instantiate(sensePrefab[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-					mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+					var senseObj = Instantiate(sensePrefab[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
-					mh.transform.localPosition = new Vector3(0f,0,0.05f);
-					mh.transform.localEulerAngles = new Vector3(0f,0,0);
+					senseObj.transform.localPosition = new Vector3(0f,0,0.05f);
+					senseObj.transform.localEulerAngles = new Vector3(0f,0,0);
 
 					if(mData.ruleSet == 4){
-						mh.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
+						senseObj.transform.localScale = new Vector3(0.95f,0.95f,0.95f);
 					}
 
 					if(faint){
 
-						var newRenderer = mh.GetComponentInChildren<Renderer>();
+						var newRenderer = senseObj.GetComponentInChildren<Renderer>();
 						
 						if(newRenderer != null){
 							newRenderer.material = cardMat[2];
@@ -3672,9 +3672,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 		//FAINT SHOW
 		if(faint && cardType[x,y] == 1){
 			if(p == 0 || mData.difficulty == 3){
-				var mh = Instantiate(fx[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-				mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
-				mh.transform.Translate(-0.02f,0.012f,-2f);
+				var fxObj = Instantiate(fx[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+				fxObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+				fxObj.transform.Translate(-0.02f,0.012f,-2f);
 			}
 
 			cardKnow[x,y].fruit[p] = true;
@@ -3682,9 +3682,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 		if(faint && cardType[x,y] == 2){
 			if(p == 0 || mData.difficulty == 3){
-				var mh = Instantiate(fx[3],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-				mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
-				mh.transform.Translate(-0.02f,0.012f,-2f);
+				var fxObj = Instantiate(fx[3],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+				fxObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+				fxObj.transform.Translate(-0.02f,0.012f,-2f);
 			}
 
 			cardKnow[x,y].skull[p] = true;
@@ -3693,9 +3693,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 		if(faint && cardType[x,y] == 3){
 			if(p == 0 || mData.difficulty == 3){
-				var mh = Instantiate(fx[4],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
-				mh.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
-				mh.transform.Translate(-0.02f,0.012f,-2f);
+				var fxObj = Instantiate(fx[4],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+				fxObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
+				fxObj.transform.Translate(-0.02f,0.012f,-2f);
 			}
 
 			cardKnow[x,y].star[p] = true;
