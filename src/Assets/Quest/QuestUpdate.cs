@@ -63,7 +63,7 @@ public class QuestUpdate : MonoBehaviour
 		walls = folder.GetComponentsInChildren<QuestWall>();
 		things = folder.GetComponentsInChildren<QuestThing>();
 
-		for(int i = 0; i < 14; i++) { held[i] = -1; }
+		for(int i = 0; i < held.Length; i++) { held[i] = -1; }
 		for(int y = 0; y < 90; y++)
 		{
 			for(int x = 0; x < 70; x++) { tile[y, x] = 0; }
@@ -76,7 +76,7 @@ public class QuestUpdate : MonoBehaviour
 			{		
 				playerX = reader.ReadInt32();
 				playerY = reader.ReadInt32();
-				for(int i = 0; i < 14; i++) { held[i] = reader.ReadInt32(); }
+				for(int i = 0; i < held.Length; i++) { held[i] = reader.ReadInt32(); }
 				exhp = reader.ReadInt32();
 				exmp = reader.ReadInt32();
 				exatk = reader.ReadInt32();
@@ -177,13 +177,13 @@ public class QuestUpdate : MonoBehaviour
 
 	void Reset()
 	{
-		for(int i = 0; i < 14; i++) { held[i] = -1; }
+		for(int i = 0; i < held.Length; i++) { held[i] = -1; }
 		for(int y = 0; y < 90; y++)
 		{
 			for(int x = 0; x < 70; x++) { tile[y, x] = 0; }
 		}
 
-		for(int i = 0; i < 14; i++) { held[i] = -1; }
+		for(int i = 0; i < held.Length; i++) { held[i] = -1; }
 
 		playerX = 41;
 		playerY = 2;
@@ -360,7 +360,7 @@ public class QuestUpdate : MonoBehaviour
 							moveType = -1;
 							moveTime = 5;
 
-							for(int i = 0; i < 14; i++)
+							for(int i = 0; i < held.Length; i++)
 							{
 								//---KEY---
 								if(held[i] == 9 && us.key == 1)
@@ -778,7 +778,7 @@ public class QuestUpdate : MonoBehaviour
 
 	public void UpdateInventory()
 	{
-		for(int i = 0; i < 14; i++)
+		for(int i = 0; i < held.Length; i++)
 		{
 			if(held[i] > -1)
 			{
@@ -946,7 +946,7 @@ public class QuestUpdate : MonoBehaviour
 		mData.maxMP[0] = 1;
 		mData.atk[0] = 1;
 		
-		for(int i = 0; i < 14; i++){ if(held[i] > -1 && itm.item[held[i]].self) 
+		for(int i = 0; i < held.Length; i++){ if(held[i] > -1 && itm.item[held[i]].self) 
 		{
 			mData.maxHP[0] = itm.item[held[i]].hp + exhp;
 			mData.maxMP[0] = itm.item[held[i]].mp + exmp;
@@ -995,7 +995,7 @@ public class QuestUpdate : MonoBehaviour
 		{		
 			writer.Write(playerX);
 			writer.Write(playerY);
-			for(int i = 0; i < 14; i++) { writer.Write(held[i]); }
+			for(int i = 0; i < held.Length; i++) { writer.Write(held[i]); }
 			writer.Write(exhp);
 			writer.Write(exmp);
 			writer.Write(exatk);
