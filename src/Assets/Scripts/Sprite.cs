@@ -230,7 +230,7 @@ public class Sprite : MonoBehaviour {
                 subFrame = 0;
 
                 if (frame == animations[anim].spawnFrame && animations[anim].spawn != null) {
-                    GameObject spawn = Instantiate(animations[anim].spawn, transform.position, transform.rotation) as GameObject;
+                    GameObject spawn = Instantiate(animations[anim].spawn, transform.position, transform.rotation);
                     spawn.transform.parent = transform.root;
                 }
             }
@@ -243,7 +243,7 @@ public class Sprite : MonoBehaviour {
                 if (animations[anim].after == Afters.gotoframeX) {
                     frame = animations[anim].afterX;
                     if (frame == animations[anim].spawnFrame && animations[anim].spawn != null) {
-                        GameObject spawn = Instantiate(animations[anim].spawn, transform.position, transform.rotation) as GameObject;
+                        GameObject spawn = Instantiate(animations[anim].spawn, transform.position, transform.rotation);
                         spawn.transform.parent = transform.root;
                     }
                 }
