@@ -135,31 +135,31 @@ public class Dialogue {
 	}
 	protected void qpStandardMinor() {
 		const int
-			alen = 5,
-			amid = 15,
-			aplay = 10,
-			masz = 10,
-			brain = 10,
-			choose = 10,
-			gary = 5,
-			parc = 10,
-			pliers = 15,
-			bhealth = 15,
-			ryan = 15,
-			juggalo = 20
+			nicebad = 5,
+			saturnus = 15,
+			fae = 10,
+			sam = 10,
+			aya = 10,
+			phoebe = 10,
+			coolGuy = 5,
+			parrot = 10,
+			sofia = 15,
+			bFia = 15,
+			awakeBlunda = 15,
+			boss = 20
 			;
-		qp("Nicebad", 	alen);
-		qp("Saturnus", 	amid);
-		qp("Fae", 		aplay);
-		qp("Sam", 		masz);
-		qp("Aya", 		brain);
-		qp("Phoebe", 	choose);
-		qp("CoolGuy", 	gary);
-		qp("Parrot", 	parc);
-		qp("Sofia", 	pliers);
-		qp("BFia", 		bhealth);
-		qp("AwakeBlunda", ryan);
-		qp("Boss", 		juggalo);
+		qp("Nicebad", 	nicebad);
+		qp("Saturnus", 	saturnus);
+		qp("Fae", 		fae);
+		qp("Sam", 		sam);
+		qp("Aya", 		aya);
+		qp("Phoebe", 	phoebe);
+		qp("CoolGuy", 	coolGuy);
+		qp("Parrot", 	parrot);
+		qp("Sofia", 	sofia);
+		qp("BFia", 		bFia);
+		qp("AwakeBlunda", awakeBlunda);
+		qp("Boss", 		boss);
 	}
 	
 	public string SceneToLoad { get; set; }
