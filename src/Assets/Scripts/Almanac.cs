@@ -27,11 +27,11 @@ public class Almanac : MonoBehaviour {
         var count = 36;
         cells = new RawImage[count];
         for (var i = 0; i < count; i++) {
-            var or = data.entries[i].ShowOnlyOnVar;
+            var showVar = data.entries[i].ShowOnlyOnVar;
             var icon = container.GetChild(i).GetComponent<RawImage>();
-            if (string.IsNullOrEmpty(or) || Progress.Int(or) > 0) {
-                var ra = data.entries[i].Force ? icons : optionalIcons;
-                icon.texture = ra[(int) data.entries[i].Icon];
+            if (string.IsNullOrEmpty(showVar) || Progress.Int(showVar) > 0) {
+                var iconSet = data.entries[i].Force ? icons : optionalIcons;
+                icon.texture = iconSet[(int) data.entries[i].Icon];
                 icon.enabled = true;
             }
             cells[i] = icon;
@@ -45,12 +45,12 @@ public class Almanac : MonoBehaviour {
         var top = Progress.Standings.SortedByRank();
         
         // Clamp display to top 8
-        var played = false;
+        var playerShown = false;
         for (var i = 0; i < 8; i++) {
             var row = top[i];
-            played |= row == ply;
+            playerShown |= row == ply;
             var rank = i;
-            if (i == 7 && !played) {
+            if (i == 7 && !playerShown) {
                 row = ply;
                 rank = Progress.Standings.RankOf(row.Name);
             }
@@ -65,11 +65,11 @@ public class Almanac : MonoBehaviour {
             icon.color = met ? Color.white : Color.black;
             panel.transform.GetChild(2).GetComponent<Text>().text = met ? chr.name : "????";
 
-            var suffix = rank == 0 ? "1st" : rank == 1 ? "2nd" : rank == 2 ? "3rd" : rank + 1 + "th";
-            panel.transform.GetChild(3).GetComponent<Text>().text = $"{suffix} / {row.Points}p";
+            var ordinal = rank == 0 ? "1st" : rank == 1 ? "2nd" : rank == 2 ? "3rd" : rank + 1 + "th";
+            panel.transform.GetChild(3).GetComponent<Text>().text = $"{ordinal} / {row.Points}p";
         }
 
-        unrankedBar.SetActive(!played);
+        unrankedBar.SetActive(!playerShown);
     }
     private bool showBubble(AlmanacData.Entry e, int d) {
         if (!string.IsNullOrEmpty(e.Name) || !string.IsNullOrEmpty(e.Description)) {
