@@ -52,7 +52,7 @@ public class Major1Win : Dialogue {
 		spr("Blunda_dream");
 		say("Ok, this time, I'll be a cat! You can be my nerdy lizard pal. As for you four...");
 		yield return null;
-		@Progress.Add("MajorWins", 1);
+		Progress.Add("MajorWins", 1);
 		fadeout();
 		sleep();
 	}

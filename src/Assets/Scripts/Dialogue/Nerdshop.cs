@@ -38,7 +38,7 @@ public class Nerdshop : Dialogue {
 		spr("A_annoyed");
 		say("Yeah, someone will have to sit this one out. No big loss though _since it's so crummy and all.");
 		yield return null;
-		@Progress.Add("KnowNicebad", 1);
+		Progress.Add("KnowNicebad", 1);
 		spr("Nicebad_idle");
 		say("_Haha... __Ha...");
 		yield return null;

@@ -37,7 +37,7 @@ public class NerdshopWin : Dialogue {
 		spr("Nicebad_smile");
 		say("So look out! Haha.");
 		yield return null;
-		@Progress.Add("MinorWins", 1);
+		Progress.Add("MinorWins", 1);
 		fadeout();
 		sleep();
 	}
