@@ -228,14 +228,14 @@ public class Major6 : Dialogue {
             say("");
             yield return null;
 
-            int[] n = new int[10];
+            int[] opponents = new int[10];
             List<Standings.Entry> sortedBoard = Progress.Standings.SortedByRank();
             int tempChara = 0;
             int ix = 0;
             for (int i = 0; i < 10; i++) {
                 tempChara = BattleDatabase.FindCharacterInt(sortedBoard[i].Name);
                 if (tempChara > 3 && tempChara != 15) {
-                    n[ix] = tempChara;
+                    opponents[ix] = tempChara;
                     ix++;
                 }
             }
@@ -243,7 +243,7 @@ public class Major6 : Dialogue {
             tournament(
                 "Major6Win",
                 "Major6Lose",
-                "-1/0 " + n[2] + "/2 " + n[5] + "/2 " + n[1] + "/2 " + n[6] + "/-1 " + n[4] + "/-1 " + n[3] + "/-1 " + n[0] + "/18",
+                "-1/0 " + opponents[2] + "/2 " + opponents[5] + "/2 " + opponents[1] + "/2 " + opponents[6] + "/-1 " + opponents[4] + "/-1 " + opponents[3] + "/-1 " + opponents[0] + "/18",
                 40, 0, 1000, 0);
         }
 
