@@ -58,7 +58,7 @@ public class BattleTests : Game {
 	}
 
 	[Fact]
-	public void J9_AMatchAgainstTheComputerPlayedByClicksEndsWithThePlayerTheWinner() {
+	public void AMatchAgainstTheComputerPlayedByClicksEndsWithThePlayerTheWinner() {
 		Assert.Contains("text Score limit: 5", QuickGame("press PointsLeft"));
 		var look = Do("frames 60", "click OpenHelpMenu");
 		Assert.Contains("text Help menu/Line 1: exactly 1 fruit nearby", look);
@@ -73,7 +73,7 @@ public class BattleTests : Game {
 	[Theory]
 	[InlineData("3", "Battle")]
 	[InlineData("4", "SplitBattle")]
-	public void J10_TwoPlayersTakeTurnsOnTheirBoardsAndTheWinnerIsShown(string setting, string scene) {
+	public void TwoPlayersTakeTurnsOnTheirBoardsAndTheWinnerIsShown(string setting, string scene) {
 		Assert.Contains("scene " + scene, QuickGame("press PointsLeft", "press AISettings " + setting));
 		var look = PlayRound(Fruit, Skull);	// player 2 takes a skull on the first turn
 		Assert.Contains("Winner: A_win", look);
@@ -97,7 +97,7 @@ public class BattleTests : Game {
 	}
 
 	[Fact]
-	public void J11_TheQuickGamesSettingsShapeTheBattleAndItComesBackToTheMenu() {
+	public void TheQuickGamesSettingsShapeTheBattleAndItComesBackToTheMenu() {
 		var look = QuickGame("press OpponentRight", "press PointsRight", "press AISettings 2", "press SetGameMode 1", "press StarPower");
 		Assert.Contains("text Score limit: 15", look);
 		Assert.Contains("image Player 2 portrait: C_", look);

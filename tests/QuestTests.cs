@@ -51,7 +51,7 @@ public class QuestTests : Game {
 	}
 
 	[Fact]
-	public void J14_AWallStopsTheDoorTakesItsKeyItemsArePickedSwappedThrownAndMelded() {
+	public void AWallStopsTheDoorTakesItsKeyItemsArePickedSwappedThrownAndMelded() {
 		Begin();
 		Assert.Contains("text Info/Text: knife.", Do("key q"));	// q: the first equipment slot
 		Do("key q");
@@ -83,7 +83,7 @@ public class QuestTests : Game {
 	}
 
 	[Fact]
-	public void J15_AQuestBattleLostAndOneWonByPlayAreCounted() {
+	public void AQuestBattleLostAndOneWonByPlayAreCounted() {
 		WriteSave(41, 5, 0, 0, 0, 0, 10, 0, 20, -1, -1, -1, -1, -1, -1, 1);	// self, a shell, the knife at hand
 		Begin();
 		Assert.Contains("text HUD/Title: friend x vagabond", Walk("up"));
@@ -99,7 +99,7 @@ public class QuestTests : Game {
 	}
 
 	[Fact]
-	public void J16_TheBossLeadsToQuestEndWithTheCountsFromTheSave() {
+	public void TheBossLeadsToQuestEndWithTheCountsFromTheSave() {
 		WriteSave(41, 11, 40, 10, 3, 2, 40, 0, -1, -1, -1, -1, -1, -1, -1, 1);
 		Begin();
 		Assert.Contains("text HUD/Title: friend x vagabond king", Walk("up"));
