@@ -47,6 +47,6 @@ namespace UnityEngine {
 		public static bool GetMouseButtonUp(int button) { return !buttons[button] && previous[button]; }
 
 		internal static void EndFrame() { Array.Copy(buttons, previous, buttons.Length); }
-		internal static void Clear() { keys.Clear(); Array.Clear(buttons, 0, 3); Array.Clear(previous, 0, 3); mousePosition = Vector3.zero; }
+		internal static void Clear() { keys.Clear(); Array.Clear(buttons, 0, buttons.Length); Array.Clear(previous, 0, previous.Length); mousePosition = Vector3.zero; }
 	}
 }
