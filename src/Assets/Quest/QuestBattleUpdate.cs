@@ -783,7 +783,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 					match = 5;
 				}
 
-				cardObj[placeCardX,placeCardY] = Instantiate(cardPrefab[cardType[placeCardX,placeCardY]+match], cardFolder.transform.position, Quaternion.identity) as GameObject;
+				cardObj[placeCardX,placeCardY] = Instantiate(cardPrefab[cardType[placeCardX,placeCardY]+match], cardFolder.transform.position, Quaternion.identity);
 				cardObj[placeCardX,placeCardY].transform.parent = cardFolder.transform.root;
 				cardObj[placeCardX,placeCardY].transform.localEulerAngles = new Vector3(270f,0,0);
 				cardObj[placeCardX,placeCardY].transform.position = new Vector3(cardFolder.transform.position.x + (placeCardX * 1.6f),cardFolder.transform.position.y + (placeCardY * -2.1f),0);
@@ -823,7 +823,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 				if(mData.difficulty == 3){
 
-					cardObj[placeCardX+10,placeCardY+6] = Instantiate(cardPrefab[cardType[placeCardX,placeCardY]+match], cardFolder2.transform.position, Quaternion.identity) as GameObject;
+					cardObj[placeCardX+10,placeCardY+6] = Instantiate(cardPrefab[cardType[placeCardX,placeCardY]+match], cardFolder2.transform.position, Quaternion.identity);
 					cardObj[placeCardX+10,placeCardY+6].transform.parent = cardFolder2.transform.root;
 					cardObj[placeCardX+10,placeCardY+6].transform.localEulerAngles = new Vector3(270f,0,0);
 					cardObj[placeCardX+10,placeCardY+6].transform.position = new Vector3(cardFolder2.transform.position.x + (placeCardX * 1.6f),cardFolder2.transform.position.y + (placeCardY * -2.1f),0);
@@ -869,14 +869,14 @@ public class QuestBattleUpdate : MonoBehaviour {
 				for(int i = 0; i<2; i++){
 					if(startSafeCard[i] > -1){
 						if(i == 0 && playerSense[i] != 1){
-							var fxObj = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),boardY - 1].transform.position,Quaternion.identity) as GameObject;
+							var fxObj = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),boardY - 1].transform.position,Quaternion.identity);
 							fxObj.transform.parent = cardObj[startSafeCard[i]+(i*10),boardY - 1].transform;
 							fxObj.transform.Translate(0,-0.2f,-1);
 						}
 
 						if(i == 1 && mData.difficulty == 3 && playerSense[i] != 1){
 							Debug.Log("safe1:" + startSafeCard[i]);
-							var fxObj = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform.position,Quaternion.identity) as GameObject;
+							var fxObj = Instantiate(fx[1],cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform.position,Quaternion.identity);
 							fxObj.transform.parent = cardObj[startSafeCard[i]+(i*10),0 + (i*6)].transform;
 							fxObj.transform.Translate(0,-0.2f,-1);
 						}
@@ -934,7 +934,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 					match = match + 5;
 				}
 				
-				var drawCard = Instantiate(cardPrefab[match], cardFolder.transform.position, Quaternion.identity) as GameObject;
+				var drawCard = Instantiate(cardPrefab[match], cardFolder.transform.position, Quaternion.identity);
 				drawCard.transform.parent = cardFolder.transform.root;
 				drawCard.transform.localEulerAngles = new Vector3(270f,0,0);
 				drawCard.transform.position = new Vector3(cardFolder.transform.position.x + (delayDrawX * 1.6f),cardFolder.transform.position.y + (delayDrawY * -2.1f),0);
@@ -969,11 +969,11 @@ public class QuestBattleUpdate : MonoBehaviour {
 				
 				if(mData.ruleSet == 2 && cardType[delayDrawX,delayDrawY] == 3){
 							
-					var fxObj = Instantiate(fx[4],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+					var fxObj = Instantiate(fx[4],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity);
 					fxObj.transform.parent = cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform;
 					fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
-					var fxObj2 = Instantiate(fx[10],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+					var fxObj2 = Instantiate(fx[10],cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform.position,Quaternion.identity);
 					fxObj2.transform.parent = cardObj[delayDrawX+(turn*10),delayDrawY+(turn*6)].transform;
 					fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -1111,16 +1111,16 @@ public class QuestBattleUpdate : MonoBehaviour {
 									Destroy(target.gameObject);
 								}
 
-								var glowFx = Instantiate(fx[8],cardObj[controlX+(turn*10),controlY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var glowFx = Instantiate(fx[8],cardObj[controlX+(turn*10),controlY+(turn*6)].transform.position,Quaternion.identity);
 								glowFx.transform.parent = cardObj[controlX+(turn*10),controlY+(turn*6)].transform;
 								glowFx.transform.Translate(-0.02f,0.012f,-2f);
 
 								if(mData.difficulty == 3){
-									var glowFx2 = Instantiate(fx[9],cardObj[controlX+(opponent*10),controlY+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
+									var glowFx2 = Instantiate(fx[9],cardObj[controlX+(opponent*10),controlY+(opponent*6)].transform.position,Quaternion.identity);
 									glowFx2.transform.parent = cardObj[controlX+(opponent*10),controlY+(opponent*6)].transform;
 									glowFx2.transform.Translate(-0.02f,0.012f,-6f);
 
-									var glowFx3 = Instantiate(fx[0],cardObj[controlX+(opponent*10),controlY+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
+									var glowFx3 = Instantiate(fx[0],cardObj[controlX+(opponent*10),controlY+(opponent*6)].transform.position,Quaternion.identity);
 									glowFx3.transform.parent = cardObj[controlX+(opponent*10),controlY+(opponent*6)].transform;
 									glowFx3.transform.Translate(-0.02f,0.012f,-2f);
 								}
@@ -1280,11 +1280,11 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							if(mData.ruleSet == 2 && cardType[tempx,tempy] == 3){
 							
-								var fxObj = Instantiate(fx[4],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[4],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[tempx+(turn*10),tempy+(turn*6)].transform;
 								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
-								var fxObj2 = Instantiate(fx[10],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj2 = Instantiate(fx[10],cardObj[tempx+(turn*10),tempy+(turn*6)].transform.position,Quaternion.identity);
 								fxObj2.transform.parent = cardObj[tempx+(turn*10),tempy+(turn*6)].transform;
 								fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -2000,11 +2000,11 @@ public class QuestBattleUpdate : MonoBehaviour {
 				//VORTEX
 				if(statusControl[opponent] && controlX>-1 && !placedVortex){
                                             
-				    var fxObj = Instantiate(fx[9],cardObj[controlX,controlY].transform.position,Quaternion.identity) as GameObject;
+				    var fxObj = Instantiate(fx[9],cardObj[controlX,controlY].transform.position,Quaternion.identity);
 				    fxObj.transform.parent = cardObj[controlX,controlY].transform;
 				    fxObj.transform.Translate(-0.02f,0.012f,-6f);
 
-				    var fxObj2 = Instantiate(fx[0],cardObj[controlX,controlY].transform.position,Quaternion.identity) as GameObject;
+				    var fxObj2 = Instantiate(fx[0],cardObj[controlX,controlY].transform.position,Quaternion.identity);
 				    fxObj2.transform.parent = cardObj[controlX,controlY].transform;
 				    fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 				    
@@ -2033,7 +2033,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						
 							}
 							
-							var aiCard = Instantiate(cardPrefab[match], cardFolder.transform.position, Quaternion.identity) as GameObject;
+							var aiCard = Instantiate(cardPrefab[match], cardFolder.transform.position, Quaternion.identity);
 							aiCard.transform.parent = cardFolder.transform.root;
 							aiCard.transform.localEulerAngles = new Vector3(270f,0,0);
 							aiCard.transform.position = new Vector3(cardFolder.transform.position.x + (aiCardX * 1.6f),cardFolder.transform.position.y + (aiCardY * -2.1f),0);
@@ -2078,11 +2078,11 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 							if(mData.ruleSet == 2 && cardType[aiCardX,aiCardY] == 3){
 							
-								var fxObj = Instantiate(fx[4],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[4],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[aiCardX,aiCardY].transform;
 								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
-								var fxObj2 = Instantiate(fx[10],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity) as GameObject;
+								var fxObj2 = Instantiate(fx[10],cardObj[aiCardX,aiCardY].transform.position,Quaternion.identity);
 								fxObj2.transform.parent = cardObj[aiCardX,aiCardY].transform;
 								fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -2205,7 +2205,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							if(cardType[x,y] == 1 && cardOwner[x,y] == tempx){
 								
-								var fxObj = Instantiate(fx[0],transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[0],transform.position,Quaternion.identity);
 								fxObj.transform.parent = transform.root;
 
 								if(mData.difficulty != 3){
@@ -2272,7 +2272,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							statusRestrict[opponent] = true;
 							
-							restrictFx = Instantiate(fx[13],cardObj[restrictX+(opponent*10),restrictY+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
+							restrictFx = Instantiate(fx[13],cardObj[restrictX+(opponent*10),restrictY+(opponent*6)].transform.position,Quaternion.identity);
 							restrictFx.transform.parent = cardObj[restrictX+(opponent*10),restrictY+(opponent*6)].transform;
 							restrictFx.transform.Translate(-0.02f,0.012f,-2f);
 							
@@ -2285,7 +2285,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 									if(opponent == 0 || mData.difficulty == 3){
 										
-										var	restrictFx2 = Instantiate(fx[12],cardObj[restrictX+x+(opponent*10),restrictY+y+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
+										var	restrictFx2 = Instantiate(fx[12],cardObj[restrictX+x+(opponent*10),restrictY+y+(opponent*6)].transform.position,Quaternion.identity);
 										restrictFx2.transform.parent = restrictFx.transform;
 										restrictFx2.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -2484,7 +2484,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 			if(specialTime == defaultSpecialTime-1){
 				
-				sPrefab = Instantiate(specialPrefab,new Vector3(100,100,100),Quaternion.identity) as SpecialGfx;
+				sPrefab = Instantiate(specialPrefab,new Vector3(100,100,100),Quaternion.identity);
 				if(sPrefab == null){
 					specialTime = 0;
 				}
@@ -2497,7 +2497,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 				
 				scoreDigit[6+turn].SetGfxFrame(mData.battleSprite[turn]*2+1,false,false,true);
 				
-				var fxObj = Instantiate(fx[16],scoreDigit[6+turn].transform.position,Quaternion.identity) as GameObject;
+				var fxObj = Instantiate(fx[16],scoreDigit[6+turn].transform.position,Quaternion.identity);
 				fxObj.transform.Translate(0f,0f,-2f);
 				Destroy(fxObj,3f );
 				
@@ -2712,7 +2712,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							tempx = Random.Range(0,cardListMax);
 							if(turn == 0 || mData.difficulty == 3){						
-								var fxObj = Instantiate(fx[1],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[1],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
 								fxObj.transform.Translate(0,-0.2f,-1);
 							}
@@ -2752,7 +2752,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 							cardKnow[cardList[tempx,0],cardList[tempx,1]].fruit[turn] = true;
 							
 							if(turn == 0 || mData.difficulty == 3){
-								var fxObj = Instantiate(fx[2],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[2],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
 								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 							}
@@ -2788,7 +2788,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 							if(turn == 0 || mData.difficulty == 3){
 								
-								var fxObj = Instantiate(fx[3],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[3],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
 								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 							}
@@ -2829,7 +2829,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 							if(turn == 0 || mData.difficulty == 3){
 								
-								var fxObj = Instantiate(fx[4],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[4],cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[cardList[tempx,0]+(turn*10),cardList[tempx,1]+(turn*6)].transform;
 								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 							}
@@ -2868,7 +2868,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 					if(sp.effect[i] == SpecialData.Effect.peekLatest && lastDrawX > -1 && lastDrawY > -1){
 						
 						if(turn == 0 || mData.difficulty == 3){
-							var fxObj = Instantiate(fx[7],cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+							var fxObj = Instantiate(fx[7],cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform.position,Quaternion.identity);
 							fxObj.transform.parent = cardObj[lastDrawX+(turn*10),lastDrawY+(turn*6)].transform;
 							fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -2900,7 +2900,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardOwner[x,y] == opponent){
 
 									if(turn == 0 || mData.difficulty == 3){
-										var fxObj = Instantiate(fx[7],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										var fxObj = Instantiate(fx[7],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity);
 										fxObj.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
 										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -2937,7 +2937,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardOwner[x,y] == turn){
 
 									if(opponent == 0 || mData.difficulty == 3){
-										var fxObj = Instantiate(fx[7],cardObj[x+(opponent*10),y+(opponent*6)].transform.position,Quaternion.identity) as GameObject;
+										var fxObj = Instantiate(fx[7],cardObj[x+(opponent*10),y+(opponent*6)].transform.position,Quaternion.identity);
 										fxObj.transform.parent = cardObj[x+(opponent*10),y+(opponent*6)].transform;
 										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 
@@ -2973,7 +2973,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardType[x,y] == 2 || cardType[x,y] == 1){
 
 									if(turn == 0 || mData.difficulty == 3){
-										var fxObj = Instantiate(fx[5],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										var fxObj = Instantiate(fx[5],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity);
 										fxObj.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
 										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 									}
@@ -2991,7 +2991,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						
 						if(graveX >-1 && graveY > -1){					
 							if(turn == 0 || mData.difficulty == 3){
-								var fxObj = Instantiate(fx[6],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[6],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
 								fxObj.transform.Translate(-0.02f,0.012f,-2f);
 								
@@ -2999,7 +2999,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 							
 							if(cardType[graveX,graveY] > -1 && cardType[graveX,graveY] < 4){
 								if(turn == 0 || mData.difficulty == 3){
-									var fxObj2 = Instantiate(fx[1+cardType[graveX,graveY]],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+									var fxObj2 = Instantiate(fx[1+cardType[graveX,graveY]],cardObj[graveX+(turn*10),graveY+(turn*6)].transform.position,Quaternion.identity);
 									fxObj2.transform.parent = cardObj[graveX+(turn*10),graveY+(turn*6)].transform;
 									fxObj2.transform.Translate(-0.02f,0.012f,-2f);
 								}
@@ -3105,7 +3105,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(mData.difficulty == 3 || turn == 0){
 									if(cardOwner[x,y] == -1){	
 
-										var control = Instantiate(battleGui[11],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										var control = Instantiate(battleGui[11],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity);
 										control.transform.parent = battleGui[10].transform;
 										control.transform.Translate(-0.02f,0.012f,-3f);
 									}
@@ -3186,7 +3186,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 						if(!knowFruitRow[turn]){
 							if(turn == 0 || mData.difficulty == 3){
 								
-								var fxObj = Instantiate(fx[11],cardObj[(turn*10),bestFruitRow+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+								var fxObj = Instantiate(fx[11],cardObj[(turn*10),bestFruitRow+(turn*6)].transform.position,Quaternion.identity);
 								fxObj.transform.Translate(6*(1),0.012f,9);
 
 							}
@@ -3202,7 +3202,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 								if(cardFruitsNear[x,y]>2 && cardType[x,y] == 0){
 									
 									if(mData.difficulty == 3 || turn == 0){
-										var fxObj = Instantiate(fx[14],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity) as GameObject;
+										var fxObj = Instantiate(fx[14],cardObj[x+(turn*10),y+(turn*6)].transform.position,Quaternion.identity);
 										fxObj.transform.parent = cardObj[x+(turn*10),y+(turn*6)].transform;
 										fxObj.transform.Translate(-0.02f,0.012f,-2f);
 									}
@@ -3474,7 +3474,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 		
 		if(turn == 0){
-			var fxObj = Instantiate(fx[14],specialText[8].transform.position,Quaternion.identity) as GameObject;
+			var fxObj = Instantiate(fx[14],specialText[8].transform.position,Quaternion.identity);
 
 			fxObj.transform.Translate(.8f,0.3f,-2f);
 			Destroy(fxObj,3f );
@@ -3513,7 +3513,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 		if(dam > -1){
 			
-			var fxObj = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity) as GameObject;
+			var fxObj = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity);
 			fxObj.transform.Translate(0f,0f,-2f);
 			Destroy(fxObj,3f );
 
@@ -3523,7 +3523,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 
 		if(dam < 0){
-			var fxObj = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity) as GameObject;
+			var fxObj = Instantiate(fx[atkfx],scoreDigit[6+p].transform.position,Quaternion.identity);
 			fxObj.transform.Translate(0f,0f,-2f);
 			Destroy(fxObj,3f );
 
@@ -3582,7 +3582,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 			if(p == 0 || mData.difficulty == 3){
 					
 				if(cardFruitsNear[x,y]>0){
-					var senseObj = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					var senseObj = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
 					senseObj.transform.localPosition = new Vector3(-0.26f,0f,0.55f);
@@ -3602,7 +3602,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 					}
 				}
 				if(cardFruitsNear[x,y]>1){
-					var senseObj = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					var senseObj = Instantiate(sensePrefab[0],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
 					senseObj.transform.localPosition = new Vector3(0.26f,0f,0.55f);
@@ -3622,7 +3622,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 					}
 				}
 				if(cardSkullsNear[x,y]>0){
-					var senseObj = Instantiate(sensePrefab[1],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					var senseObj = Instantiate(sensePrefab[1],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
 					senseObj.transform.localPosition = new Vector3(0f,0,-0.5f);
@@ -3643,7 +3643,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 				}
 				if(cardStarsNear[x,y]>0){
-					var senseObj = Instantiate(sensePrefab[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+					var senseObj = Instantiate(sensePrefab[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 					senseObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 		
 					senseObj.transform.localPosition = new Vector3(0f,0,0.05f);
@@ -3672,7 +3672,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 		//FAINT SHOW
 		if(faint && cardType[x,y] == 1){
 			if(p == 0 || mData.difficulty == 3){
-				var fxObj = Instantiate(fx[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+				var fxObj = Instantiate(fx[2],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 				fxObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 				fxObj.transform.Translate(-0.02f,0.012f,-2f);
 			}
@@ -3682,7 +3682,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 		if(faint && cardType[x,y] == 2){
 			if(p == 0 || mData.difficulty == 3){
-				var fxObj = Instantiate(fx[3],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+				var fxObj = Instantiate(fx[3],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 				fxObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 				fxObj.transform.Translate(-0.02f,0.012f,-2f);
 			}
@@ -3693,7 +3693,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 		}
 		if(faint && cardType[x,y] == 3){
 			if(p == 0 || mData.difficulty == 3){
-				var fxObj = Instantiate(fx[4],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity) as GameObject;
+				var fxObj = Instantiate(fx[4],cardObj[x+(p*10),y+(p*6)].transform.position,Quaternion.identity);
 				fxObj.transform.parent = cardObj[x+(p*10),y+(p*6)].transform;
 				fxObj.transform.Translate(-0.02f,0.012f,-2f);
 			}

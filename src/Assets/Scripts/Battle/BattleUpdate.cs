@@ -839,7 +839,7 @@ public class BattleUpdate : MonoBehaviour {
 				if (cardColor [placeCardX, placeCardY] == 1) {
 					tempx = 5;
 				}
-				GameObject cc = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder.transform.position, Quaternion.identity) as GameObject;
+				GameObject cc = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder.transform.position, Quaternion.identity);
 				cc.transform.parent = cardFolder.transform.root;
 				cc.layer = 9;
 				cc.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9;
@@ -869,7 +869,7 @@ public class BattleUpdate : MonoBehaviour {
 				cD.y = placeCardY;
 				cardObj [placeCardX, placeCardY] = cc;
 				if (mData.difficulty == 3) {
-					GameObject dd = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder2.transform.position, Quaternion.identity) as GameObject;
+					GameObject dd = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder2.transform.position, Quaternion.identity);
 					dd.transform.parent = cardFolder2.transform.root;
 					dd.layer = 10;
 					dd.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 10;
@@ -905,14 +905,14 @@ public class BattleUpdate : MonoBehaviour {
 			if (initTime == 58) {
 				for (int i = 0; i < 2; i++) {
 					if (startSafeCard [i] > -1 && i == 0 && playerSense [i] != 1) {
-						GameObject ff = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform.position, Quaternion.identity) as GameObject;
+						GameObject ff = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform.position, Quaternion.identity);
 						ff.transform.parent = cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform;
 						ff.transform.Translate (0f, -0.2f, -1f);
 						ff.layer = 9;
 					}
 					if (startSafeCard [i] > -1 && i == 1 && mData.difficulty == 3 && playerSense [i] != 1) {
 						Debug.Log ("safe1:" + startSafeCard [i]);
-						GameObject ff = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), i * 6].transform.position, Quaternion.identity) as GameObject;
+						GameObject ff = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), i * 6].transform.position, Quaternion.identity);
 						ff.transform.parent = cardObj [startSafeCard [i] + (i * 10), i * 6].transform;
 						ff.transform.Translate (0f, -0.2f, -1f);
 						ff.layer = 10;
@@ -920,9 +920,9 @@ public class BattleUpdate : MonoBehaviour {
 				}
 			}
 			if (initTime == 45 && mData.ruleSet != 3) {
-				GameObject o = Object.Instantiate (battleGui [0], transform.position, Quaternion.identity) as GameObject;
+				GameObject o = Object.Instantiate (battleGui [0], transform.position, Quaternion.identity);
 				o.transform.position = new Vector3 (-0.3f, 1.8f, 0f);
-				GameObject p = Object.Instantiate (battleGui [1], transform.position, Quaternion.identity) as GameObject;
+				GameObject p = Object.Instantiate (battleGui [1], transform.position, Quaternion.identity);
 				p.transform.position = new Vector3 (11.5f, 1.8f, 0f);
 				if (mData.ruleSet > 0) {
 					Renderer renderComponent = o.GetComponentInChildren<Renderer> ();
@@ -937,31 +937,31 @@ public class BattleUpdate : MonoBehaviour {
 			}
 			if (initTime == 48 && mData.ruleSet != 3) {
 				if (redSkulls > 0) {
-					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity) as GameObject;
+					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
 					o.transform.position = new Vector3 (0.6f, 1.8f, 0f);
 				}
 				if (blueSkulls > 0) {
-					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity) as GameObject;
+					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
 					p.transform.position = new Vector3 (10.6f, 1.8f, 0f);
 				}
 			}
 			if (initTime == 50 && mData.ruleSet != 3) {
 				if (redSkulls > 1) {
-					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity) as GameObject;
+					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
 					o.transform.position = new Vector3 (1.3f, 1.8f, 0f);
 				}
 				if (blueSkulls > 1) {
-					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity) as GameObject;
+					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
 					p.transform.position = new Vector3 (9.9f, 1.8f, 0f);
 				}
 			}
 			if (initTime == 52 && mData.ruleSet != 3) {
 				if (redSkulls > 2) {
-					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity) as GameObject;
+					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
 					o.transform.position = new Vector3 (2f, 1.8f, 0f);
 				}
 				if (blueSkulls > 2) {
-					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity) as GameObject;
+					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
 					p.transform.position = new Vector3 (9.2f, 1.8f, 0f);
 				}
 			}
@@ -1075,7 +1075,7 @@ public class BattleUpdate : MonoBehaviour {
 					if (cardColor [delayDrawX, delayDrawY] == 1) {
 						tempx += 5;
 					}
-					GameObject cc = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity) as GameObject;
+					GameObject cc = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity);
 					cc.transform.parent = cardFolder.transform.root;
 					cc.layer = 9 + turn;
 					cc.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + turn;
@@ -1100,10 +1100,10 @@ public class BattleUpdate : MonoBehaviour {
 					UnityEngine.Object.Destroy (cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)]);
 					cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)] = cc;
 					if (mData.ruleSet == 2 && cardType [delayDrawX, delayDrawY] == 3) {
-						GameObject ff = Object.Instantiate (fx [4], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+						GameObject ff = Object.Instantiate (fx [4], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity);
 						ff.transform.parent = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform;
 						ff.transform.Translate (-0.02f, 0.012f, -2f);
-						GameObject cg = Object.Instantiate (fx [10], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+						GameObject cg = Object.Instantiate (fx [10], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity);
 						cg.transform.parent = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform;
 						cg.transform.Translate (-0.02f, 0.012f, -2f);
 					}
@@ -1221,16 +1221,16 @@ public class BattleUpdate : MonoBehaviour {
 								foreach (VisualRotate result in targetlist) {
 									Destroy (result.gameObject);
 								}
-								GameObject cc = Instantiate (fx [8], cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject cc = Instantiate (fx [8], cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform.position, Quaternion.identity);
 								cc.transform.parent = cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform;
 								cc.transform.Translate (-0.02f, 0.012f, -2f);
 								cc.layer = 9 + turn;
 								if (mData.difficulty == 3) {
-									GameObject cd = Instantiate (fx [9], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity) as GameObject;
+									GameObject cd = Instantiate (fx [9], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity);
 									cd.transform.parent = cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform;
 									cd.transform.Translate (-0.02f, 0.012f, -6f);
 									cd.layer = 9 + opponent;
-									GameObject ce = Instantiate (fx [0], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity) as GameObject;
+									GameObject ce = Instantiate (fx [0], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity);
 									ce.transform.parent = cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform;
 									ce.transform.Translate (-0.02f, 0.012f, -2f);
 									ce.layer = 9 + opponent;
@@ -1344,10 +1344,10 @@ public class BattleUpdate : MonoBehaviour {
 							}
 							statusControl [turn] = false;
 							if (mData.ruleSet == 2 && cardType [tempx, tempy] == 3) {
-								GameObject ff = Object.Instantiate (fx [4], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [4], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity);
 								ff.transform.parent = cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform;
 								ff.transform.Translate (-0.02f, 0.012f, -2f);
-								GameObject cg = Object.Instantiate (fx [10], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject cg = Object.Instantiate (fx [10], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity);
 								cg.transform.parent = cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform;
 								cg.transform.Translate (-0.02f, 0.012f, -2f);
 								cardKnow [tempx, tempy].star [opponent] = true;
@@ -1912,10 +1912,10 @@ public class BattleUpdate : MonoBehaviour {
 					didReact1 = true;
 				}
 				if (statusControl [opponent] == true && controlX > -1 && placedVortex == false) {
-					GameObject cd = Instantiate (fx [9], cardObj [controlX, controlY].transform.position, Quaternion.identity) as GameObject;
+					GameObject cd = Instantiate (fx [9], cardObj [controlX, controlY].transform.position, Quaternion.identity);
 					cd.transform.parent = cardObj [controlX, controlY].transform;
 					cd.transform.Translate (-0.02f, 0.012f, -6f);
-					GameObject ce = Instantiate (fx [0], cardObj [controlX, controlY].transform.position, Quaternion.identity) as GameObject;
+					GameObject ce = Instantiate (fx [0], cardObj [controlX, controlY].transform.position, Quaternion.identity);
 					ce.transform.parent = cardObj [controlX, controlY].transform;
 					ce.transform.Translate (-0.02f, 0.012f, -2f);
 					placedVortex = true;
@@ -1926,7 +1926,7 @@ public class BattleUpdate : MonoBehaviour {
 						if (cardColor [aiCardX, aiCardY] == 1) {
 							tempx += 5;
 						}
-						GameObject cc = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity) as GameObject;
+						GameObject cc = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity);
 						cc.transform.parent = cardFolder.transform.root;
 						cc.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
 						cc.transform.position = new Vector3 (aiCardX * 1.6f, aiCardY * -2.1f, 0f);
@@ -1959,10 +1959,10 @@ public class BattleUpdate : MonoBehaviour {
 						UnityEngine.Object.Destroy (cardObj [aiCardX, aiCardY]);
 						cardObj [aiCardX, aiCardY] = cc;						
 						if (mData.ruleSet == 2 && cardType [aiCardX, aiCardY] == 3) {
-							GameObject ff = Object.Instantiate (fx [4], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity) as GameObject;
+							GameObject ff = Object.Instantiate (fx [4], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity);
 							ff.transform.parent = cardObj [aiCardX, aiCardY].transform;
 							ff.transform.Translate (-0.02f, 0.012f, -2f);
-							GameObject cg = Object.Instantiate (fx [10], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity) as GameObject;
+							GameObject cg = Object.Instantiate (fx [10], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity);
 							cg.transform.parent = cardObj [aiCardX, aiCardY].transform;
 							cg.transform.Translate (-0.02f, 0.012f, -2f);
 						}
@@ -2025,7 +2025,7 @@ public class BattleUpdate : MonoBehaviour {
 					for (int i = 0; i < boardY; i++) {
 						for (int j = 0; j < boardX; j++) {
 							if (cardType [j, i] == 1 && cardOwner [j, i] == tempx) {
-								GameObject fi = Object.Instantiate (fx [0], transform.position, Quaternion.identity) as GameObject;
+								GameObject fi = Object.Instantiate (fx [0], transform.position, Quaternion.identity);
 								fi.transform.parent = transform.root;
 								if (mData.difficulty != 3) {
 									fi.transform.position = cardObj [j, i].transform.position;
@@ -2070,7 +2070,7 @@ public class BattleUpdate : MonoBehaviour {
 					if (restrictX > -1 && restrictY > -1) {
 						if (opponent == 0 || mData.difficulty == 3) {
 							statusRestrict [opponent] = true;
-							restrictFx = Object.Instantiate (fx [13], cardObj [restrictX + (opponent * 10), restrictY + (opponent * 6)].transform.position, Quaternion.identity) as GameObject;
+							restrictFx = Object.Instantiate (fx [13], cardObj [restrictX + (opponent * 10), restrictY + (opponent * 6)].transform.position, Quaternion.identity);
 							restrictFx.transform.parent = cardObj [restrictX + (opponent * 10), restrictY + (opponent * 6)].transform;
 							restrictFx.transform.Translate (-0.02f, 0.012f, -2f);
 						}
@@ -2079,7 +2079,7 @@ public class BattleUpdate : MonoBehaviour {
 								if (restrictX + j > -1 && restrictX + j < boardX && restrictY + i > -1 && restrictY + i < boardY && cardOwner [restrictX + j, restrictY + i] == -1) {
 									tempx++;
 									if (opponent == 0 || mData.difficulty == 3) {
-										GameObject fi = Object.Instantiate (fx [12], cardObj [restrictX + j + (opponent * 10), restrictY + i + (opponent * 6)].transform.position, Quaternion.identity) as GameObject;
+										GameObject fi = Object.Instantiate (fx [12], cardObj [restrictX + j + (opponent * 10), restrictY + i + (opponent * 6)].transform.position, Quaternion.identity);
 										fi.transform.parent = restrictFx.transform;
 										fi.transform.Translate (-0.02f, 0.012f, -2f);
 										fi.layer = 9 + opponent;
@@ -2163,7 +2163,7 @@ public class BattleUpdate : MonoBehaviour {
 				if (winType == 1) {
 					tempx = 2;
 				}
-				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + tempx], transform.position, Quaternion.identity) as GameObject;
+				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + tempx], transform.position, Quaternion.identity);
 				cd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
 				cd.transform.position = new Vector3 (0.3f, -3.1f, -10f);
 				cd.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
@@ -2184,7 +2184,7 @@ public class BattleUpdate : MonoBehaviour {
 				}
 			}
 			if (turnWait == 180 && winnerStars > 0) {
-				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity) as GameObject;
+				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity);
 				cd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
 				cd.transform.position = new Vector3 (3.2f, -3.1f, -10f);
 				cd.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
@@ -2206,7 +2206,7 @@ public class BattleUpdate : MonoBehaviour {
 				}
 			}
 			if (turnWait == 172 && winnerStars > 1) {
-				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity) as GameObject;
+				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity);
 				cd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
 				cd.transform.position = new Vector3 (4.6f, -3.1f, -10.2f);
 				cd.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
@@ -2328,7 +2328,7 @@ public class BattleUpdate : MonoBehaviour {
 			if (sp.big == true) {
 				if (specialTime == defaultSpecialTime - 1) {
 					charMat [2].mainTexture = Resources.Load ("Special/" + bData.character [mData.chara [specialTurn]].gfxName + "_special") as Texture;
-					sPrefab = Object.Instantiate (bData.character [mData.chara [specialTurn]].specialPrefab, new Vector3 (100f, 100f, 100f), Quaternion.identity) as SpecialGfx;
+					sPrefab = Object.Instantiate (bData.character [mData.chara [specialTurn]].specialPrefab, new Vector3 (100f, 100f, 100f), Quaternion.identity);
 					if (sPrefab == null) {
 						specialTime = 0;
 					} else {
@@ -2478,7 +2478,7 @@ public class BattleUpdate : MonoBehaviour {
 						if (cardListMax > 0) {
 							tempx = Random.Range (0, cardListMax);
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [1], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [1], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
 								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
 								ff.layer = 9 + turn;
 								ff.transform.Translate (0f, -0.2f, -1f);
@@ -2509,7 +2509,7 @@ public class BattleUpdate : MonoBehaviour {
 							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].fruit [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [2], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [2], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
 								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
 								ff.transform.Translate (-0.02f, 0.012f, -2f);
 								ff.layer = 9 + turn;
@@ -2537,7 +2537,7 @@ public class BattleUpdate : MonoBehaviour {
 							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].skull [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [3], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [3], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
 								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
 								ff.transform.Translate (-0.02f, 0.012f, -2f);
 								ff.layer = 9 + turn;
@@ -2567,7 +2567,7 @@ public class BattleUpdate : MonoBehaviour {
 							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].star [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [4], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [4], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
 								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
 								ff.transform.Translate (-0.02f, 0.012f, -2f);
 								ff.layer = 9 + turn;
@@ -2584,13 +2584,13 @@ public class BattleUpdate : MonoBehaviour {
 				for (int i = 0; i < sp.effect.Length; i++) {
 					if (sp.effect [i] == SpecialData.Effect.peekLatest && lastDrawX > -1 && lastDrawY > -1) {
 						if (turn == 0 || mData.difficulty == 3) {
-							GameObject ff = Object.Instantiate (fx [7], cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+							GameObject ff = Object.Instantiate (fx [7], cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform.position, Quaternion.identity);
 							ff.transform.parent = cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform;
 							ff.transform.Translate (-0.02f, 0.012f, -2f);
 							showHints (turn, lastDrawX, lastDrawY, 0, true);
 						}
 						if (turn == 1 && mData.difficulty < 3) {
-							GameObject ff = Object.Instantiate (fx [7], cardObj [lastDrawX, lastDrawY].transform.position, Quaternion.identity) as GameObject;
+							GameObject ff = Object.Instantiate (fx [7], cardObj [lastDrawX, lastDrawY].transform.position, Quaternion.identity);
 							ff.transform.parent = cardObj [lastDrawX, lastDrawY].transform;
 							ff.transform.Translate (-0.02f, 0.012f, -2f);
 						}
@@ -2610,7 +2610,7 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardOwner [k, j] == opponent) {
 									if (turn == 0 || mData.difficulty == 3) {
-										GameObject ff = Object.Instantiate (fx [7], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+										GameObject ff = Object.Instantiate (fx [7], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
 										ff.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
 										ff.transform.Translate (-0.02f, 0.012f, -2f);
 										showHints (turn, k, j, 0, true);
@@ -2634,7 +2634,7 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardOwner [k, j] == turn) {
 									if (opponent == 0 || mData.difficulty == 3) {
-										GameObject ff = Object.Instantiate (fx [7], cardObj [k + (opponent * 10), j + (opponent * 6)].transform.position, Quaternion.identity) as GameObject;
+										GameObject ff = Object.Instantiate (fx [7], cardObj [k + (opponent * 10), j + (opponent * 6)].transform.position, Quaternion.identity);
 										ff.transform.parent = cardObj [k + (opponent * 10), j + (opponent * 6)].transform;
 										ff.transform.Translate (-0.02f, 0.012f, -2f);
 										showHints (opponent, k, j, 0, true);
@@ -2658,7 +2658,7 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardType [k, j] == 2 || cardType [k, j] == 1) {
 									if (turn == 0 || mData.difficulty == 3) {
-										GameObject ff = Object.Instantiate (fx [5], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+										GameObject ff = Object.Instantiate (fx [5], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
 										ff.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
 										ff.transform.Translate (-0.02f, 0.012f, -2f);
 										ff.layer = 9 + turn;
@@ -2671,14 +2671,14 @@ public class BattleUpdate : MonoBehaviour {
 					if (sp.effect [i] == SpecialData.Effect.senseGrave) {
 						if (graveX > -1 && graveY > -1) {
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [6], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [6], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity);
 								ff.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
 								ff.transform.Translate (-0.02f, 0.012f, -2f);
 								ff.layer = 9 + turn;
 							}
 							if (cardType [graveX, graveY] > -1 && cardType [graveX, graveY] < 4) {
 								if (turn == 0 || mData.difficulty == 3) {
-									GameObject ff = Object.Instantiate (fx [1 + cardType [graveX, graveY]], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+									GameObject ff = Object.Instantiate (fx [1 + cardType [graveX, graveY]], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity);
 									ff.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
 									ff.transform.Translate (-0.02f, 0.012f, -2f);
 									ff.layer = 9 + turn;
@@ -2757,7 +2757,7 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (mData.difficulty == 3 || turn == 0) {
 									if (cardOwner [k, j] == -1) {
-										GameObject cd = Object.Instantiate (battleGui [11], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+										GameObject cd = Object.Instantiate (battleGui [11], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
 										cd.transform.parent = battleGui [10].transform;
 										cd.transform.Translate (-0.02f, 0.012f, -3f);
 										cd.layer = 9 + turn;
@@ -2818,7 +2818,7 @@ public class BattleUpdate : MonoBehaviour {
 					if (sp.effect [i] == SpecialData.Effect.fruitRow) {
 						if (knowFruitRow [turn] == false) {
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [11], cardObj [0 + (turn * 10), bestFruitRow + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+								GameObject ff = Object.Instantiate (fx [11], cardObj [0 + (turn * 10), bestFruitRow + (turn * 6)].transform.position, Quaternion.identity);
 								if (turn == 0) {
 									ff.transform.parent = cardFolder.transform;
 								}
@@ -2836,7 +2836,7 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardFruitsNear [k, j] > 2 && cardType [k, j] == 0) {
 									if (mData.difficulty == 3 || turn == 0) {
-										GameObject ff = Object.Instantiate (fx [14], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity) as GameObject;
+										GameObject ff = Object.Instantiate (fx [14], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
 										ff.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
 										ff.transform.Translate (-0.02f, 0.012f, -2f);
 										ff.layer = 9 + turn;
@@ -3161,7 +3161,7 @@ public class BattleUpdate : MonoBehaviour {
 		if (cardType [x, y] == 0 && sense == 0) {
 			if (p == 0 || mData.difficulty == 3) {
 				if (cardFruitsNear [x, y] > 0) {
-					GameObject ss = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+					GameObject ss = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 					ss.layer = 9 + p;
 					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
@@ -3180,7 +3180,7 @@ public class BattleUpdate : MonoBehaviour {
 					}
 				}
 				if (cardFruitsNear [x, y] > 1) {
-					GameObject ss = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+					GameObject ss = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 					ss.layer = 9 + p;
 					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
@@ -3199,7 +3199,7 @@ public class BattleUpdate : MonoBehaviour {
 					}
 				}
 				if (cardSkullsNear [x, y] > 0) {
-					GameObject ss = Object.Instantiate (sensePrefab [1], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+					GameObject ss = Object.Instantiate (sensePrefab [1], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 					ss.layer = 9 + p;
 					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
@@ -3218,7 +3218,7 @@ public class BattleUpdate : MonoBehaviour {
 					}
 				}
 				if (cardStarsNear [x, y] > 0) {
-					GameObject ss = Object.Instantiate (sensePrefab [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+					GameObject ss = Object.Instantiate (sensePrefab [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 					ss.layer = 9 + p;
 					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
@@ -3241,7 +3241,7 @@ public class BattleUpdate : MonoBehaviour {
 		}
 		if (faint == true && cardType [x, y] == 1) {
 			if (p == 0 || mData.difficulty == 3) {
-				GameObject ff = Object.Instantiate (fx [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+				GameObject ff = Object.Instantiate (fx [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 				ff.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 				ff.layer = 9 + p;
 				if (ff.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
@@ -3253,7 +3253,7 @@ public class BattleUpdate : MonoBehaviour {
 		}
 		if (faint == true && cardType [x, y] == 2) {
 			if (p == 0 || mData.difficulty == 3) {
-				GameObject ff = Object.Instantiate (fx [3], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+				GameObject ff = Object.Instantiate (fx [3], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 				ff.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 				ff.layer = 9 + p;
 				if (ff.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
@@ -3265,7 +3265,7 @@ public class BattleUpdate : MonoBehaviour {
 		}
 		if (faint == true && cardType [x, y] == 3) {
 			if (p == 0 || mData.difficulty == 3) {
-				GameObject ff = Object.Instantiate (fx [4], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity) as GameObject;
+				GameObject ff = Object.Instantiate (fx [4], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
 				ff.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
 				ff.layer = 9 + p;
 				if (ff.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
