@@ -839,58 +839,58 @@ public class BattleUpdate : MonoBehaviour {
 				if (cardColor [placeCardX, placeCardY] == 1) {
 					tempx = 5;
 				}
-				GameObject cc = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder.transform.position, Quaternion.identity);
-				cc.transform.parent = cardFolder.transform.root;
-				cc.layer = 9;
-				cc.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9;
-				cc.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-				cc.transform.localPosition = new Vector3 (placeCardX * 1.6f, placeCardY * -2.1f, 0f);
+				GameObject boardCard = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder.transform.position, Quaternion.identity);
+				boardCard.transform.parent = cardFolder.transform.root;
+				boardCard.layer = 9;
+				boardCard.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9;
+				boardCard.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+				boardCard.transform.localPosition = new Vector3 (placeCardX * 1.6f, placeCardY * -2.1f, 0f);
 				if (mData.ruleSet == 4) {
-					cc.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
-					cc.transform.localPosition = new Vector3 (placeCardX * 1.4f, placeCardY * -1.7f, 0f);
+					boardCard.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
+					boardCard.transform.localPosition = new Vector3 (placeCardX * 1.4f, placeCardY * -1.7f, 0f);
 				}
 				if (cardType [placeCardX, placeCardY] == 4) {
-					cc.transform.localPosition = new Vector3 (1000f, 1000f, 0f);
+					boardCard.transform.localPosition = new Vector3 (1000f, 1000f, 0f);
 				}
 				if (mData.noColor [0] == false && mData.ruleSet > 0) {
-					Renderer renderComponent = cc.GetComponentInChildren<Renderer> ();
+					Renderer renderComponent = boardCard.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [2 + mData.ruleSet];
 					}
 				}
 				if (mData.noColor [0] == true) {
-					Renderer renderComponent = cc.GetComponentInChildren<Renderer> ();
+					Renderer renderComponent = boardCard.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [1];
 					}
 				}
-				CardData cD = cc.GetComponentInChildren<CardData> ();
+				CardData cD = boardCard.GetComponentInChildren<CardData> ();
 				cD.x = placeCardX;
 				cD.y = placeCardY;
-				cardObj [placeCardX, placeCardY] = cc;
+				cardObj [placeCardX, placeCardY] = boardCard;
 				if (mData.difficulty == 3) {
-					GameObject dd = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder2.transform.position, Quaternion.identity);
-					dd.transform.parent = cardFolder2.transform.root;
-					dd.layer = 10;
-					dd.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 10;
-					dd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-					dd.transform.localPosition = new Vector3 (cardFolder2.transform.position.x + (placeCardX * 1.6f), cardFolder2.transform.position.y + (placeCardY * -2.1f), 0f);
+					GameObject boardCard2 = Object.Instantiate (cardPrefab [cardType [placeCardX, placeCardY] + tempx], cardFolder2.transform.position, Quaternion.identity);
+					boardCard2.transform.parent = cardFolder2.transform.root;
+					boardCard2.layer = 10;
+					boardCard2.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 10;
+					boardCard2.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+					boardCard2.transform.localPosition = new Vector3 (cardFolder2.transform.position.x + (placeCardX * 1.6f), cardFolder2.transform.position.y + (placeCardY * -2.1f), 0f);
 					if (mData.ruleSet == 4) {
-						dd.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
-						dd.transform.localPosition = new Vector3 (cardFolder2.transform.position.x + (placeCardX * 1.4f), cardFolder2.transform.position.y + (placeCardY * -1.7f), 0f);
+						boardCard2.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
+						boardCard2.transform.localPosition = new Vector3 (cardFolder2.transform.position.x + (placeCardX * 1.4f), cardFolder2.transform.position.y + (placeCardY * -1.7f), 0f);
 					}
 					if (cardType [placeCardX, placeCardY] == 4) {
-						dd.transform.localPosition = new Vector3 (1000f, 1000f, 0f);
+						boardCard2.transform.localPosition = new Vector3 (1000f, 1000f, 0f);
 					}
-					cardObj [placeCardX + 10, placeCardY + 6] = dd;
+					cardObj [placeCardX + 10, placeCardY + 6] = boardCard2;
 					if (mData.noColor [1] == false && mData.ruleSet > 0) {
-						Renderer renderComponent = dd.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = boardCard2.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [2 + mData.ruleSet];
 						}
 					}
 					if (mData.noColor [1] == true) {
-						Renderer renderComponent = dd.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = boardCard2.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [1];
 						}
@@ -905,31 +905,31 @@ public class BattleUpdate : MonoBehaviour {
 			if (initTime == 58) {
 				for (int i = 0; i < 2; i++) {
 					if (startSafeCard [i] > -1 && i == 0 && playerSense [i] != 1) {
-						GameObject ff = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform.position, Quaternion.identity);
-						ff.transform.parent = cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform;
-						ff.transform.Translate (0f, -0.2f, -1f);
-						ff.layer = 9;
+						GameObject fxObj = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform.position, Quaternion.identity);
+						fxObj.transform.parent = cardObj [startSafeCard [i] + (i * 10), boardY - 1].transform;
+						fxObj.transform.Translate (0f, -0.2f, -1f);
+						fxObj.layer = 9;
 					}
 					if (startSafeCard [i] > -1 && i == 1 && mData.difficulty == 3 && playerSense [i] != 1) {
 						Debug.Log ("safe1:" + startSafeCard [i]);
-						GameObject ff = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), i * 6].transform.position, Quaternion.identity);
-						ff.transform.parent = cardObj [startSafeCard [i] + (i * 10), i * 6].transform;
-						ff.transform.Translate (0f, -0.2f, -1f);
-						ff.layer = 10;
+						GameObject fxObj = Object.Instantiate (fx [1], cardObj [startSafeCard [i] + (i * 10), i * 6].transform.position, Quaternion.identity);
+						fxObj.transform.parent = cardObj [startSafeCard [i] + (i * 10), i * 6].transform;
+						fxObj.transform.Translate (0f, -0.2f, -1f);
+						fxObj.layer = 10;
 					}
 				}
 			}
 			if (initTime == 45 && mData.ruleSet != 3) {
-				GameObject o = Object.Instantiate (battleGui [0], transform.position, Quaternion.identity);
-				o.transform.position = new Vector3 (-0.3f, 1.8f, 0f);
-				GameObject p = Object.Instantiate (battleGui [1], transform.position, Quaternion.identity);
-				p.transform.position = new Vector3 (11.5f, 1.8f, 0f);
+				GameObject redCounter = Object.Instantiate (battleGui [0], transform.position, Quaternion.identity);
+				redCounter.transform.position = new Vector3 (-0.3f, 1.8f, 0f);
+				GameObject blueCounter = Object.Instantiate (battleGui [1], transform.position, Quaternion.identity);
+				blueCounter.transform.position = new Vector3 (11.5f, 1.8f, 0f);
 				if (mData.ruleSet > 0) {
-					Renderer renderComponent = o.GetComponentInChildren<Renderer> ();
+					Renderer renderComponent = redCounter.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [2 + mData.ruleSet];
 					}
-					renderComponent = p.GetComponentInChildren<Renderer> ();
+					renderComponent = blueCounter.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [2 + mData.ruleSet];
 					}
@@ -937,32 +937,32 @@ public class BattleUpdate : MonoBehaviour {
 			}
 			if (initTime == 48 && mData.ruleSet != 3) {
 				if (redSkulls > 0) {
-					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
-					o.transform.position = new Vector3 (0.6f, 1.8f, 0f);
+					GameObject redSkullIcon = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
+					redSkullIcon.transform.position = new Vector3 (0.6f, 1.8f, 0f);
 				}
 				if (blueSkulls > 0) {
-					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
-					p.transform.position = new Vector3 (10.6f, 1.8f, 0f);
+					GameObject blueSkullIcon = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
+					blueSkullIcon.transform.position = new Vector3 (10.6f, 1.8f, 0f);
 				}
 			}
 			if (initTime == 50 && mData.ruleSet != 3) {
 				if (redSkulls > 1) {
-					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
-					o.transform.position = new Vector3 (1.3f, 1.8f, 0f);
+					GameObject redSkullIcon = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
+					redSkullIcon.transform.position = new Vector3 (1.3f, 1.8f, 0f);
 				}
 				if (blueSkulls > 1) {
-					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
-					p.transform.position = new Vector3 (9.9f, 1.8f, 0f);
+					GameObject blueSkullIcon = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
+					blueSkullIcon.transform.position = new Vector3 (9.9f, 1.8f, 0f);
 				}
 			}
 			if (initTime == 52 && mData.ruleSet != 3) {
 				if (redSkulls > 2) {
-					GameObject o = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
-					o.transform.position = new Vector3 (2f, 1.8f, 0f);
+					GameObject redSkullIcon = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
+					redSkullIcon.transform.position = new Vector3 (2f, 1.8f, 0f);
 				}
 				if (blueSkulls > 2) {
-					GameObject p = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
-					p.transform.position = new Vector3 (9.2f, 1.8f, 0f);
+					GameObject blueSkullIcon = Object.Instantiate (battleGui [2], transform.position, Quaternion.identity);
+					blueSkullIcon.transform.position = new Vector3 (9.2f, 1.8f, 0f);
 				}
 			}
 			initTime++;
@@ -1075,37 +1075,37 @@ public class BattleUpdate : MonoBehaviour {
 					if (cardColor [delayDrawX, delayDrawY] == 1) {
 						tempx += 5;
 					}
-					GameObject cc = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity);
-					cc.transform.parent = cardFolder.transform.root;
-					cc.layer = 9 + turn;
-					cc.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + turn;
-					cc.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-					cc.transform.position = new Vector3 (delayDrawX * 1.6f, delayDrawY * -2.1f, 0f);
+					GameObject drawCard = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity);
+					drawCard.transform.parent = cardFolder.transform.root;
+					drawCard.layer = 9 + turn;
+					drawCard.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + turn;
+					drawCard.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+					drawCard.transform.position = new Vector3 (delayDrawX * 1.6f, delayDrawY * -2.1f, 0f);
 					if (mData.ruleSet == 4) {
-						cc.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
-						cc.transform.position = new Vector3 (delayDrawX * 1.4f, delayDrawY * -1.7f, 0f);
+						drawCard.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
+						drawCard.transform.position = new Vector3 (delayDrawX * 1.4f, delayDrawY * -1.7f, 0f);
 					}
 					if (mData.noColor [turn] == false && mData.ruleSet > 0) {
-						Renderer renderComponent = cc.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = drawCard.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [2 + mData.ruleSet];
 						}
 					}
 					if (mData.noColor [turn] == true) {
-						Renderer renderComponent = cc.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = drawCard.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [1];
 						}
 					}
 					UnityEngine.Object.Destroy (cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)]);
-					cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)] = cc;
+					cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)] = drawCard;
 					if (mData.ruleSet == 2 && cardType [delayDrawX, delayDrawY] == 3) {
-						GameObject ff = Object.Instantiate (fx [4], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity);
-						ff.transform.parent = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform;
-						ff.transform.Translate (-0.02f, 0.012f, -2f);
-						GameObject cg = Object.Instantiate (fx [10], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity);
-						cg.transform.parent = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform;
-						cg.transform.Translate (-0.02f, 0.012f, -2f);
+						GameObject fxObj = Object.Instantiate (fx [4], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity);
+						fxObj.transform.parent = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform;
+						fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+						GameObject fxObj2 = Object.Instantiate (fx [10], cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform.position, Quaternion.identity);
+						fxObj2.transform.parent = cardObj [delayDrawX + (turn * 10), delayDrawY + (turn * 6)].transform;
+						fxObj2.transform.Translate (-0.02f, 0.012f, -2f);
 					}
 					if (cardType [delayDrawX, delayDrawY] == 3) {
 						stars [turn]++;
@@ -1221,19 +1221,19 @@ public class BattleUpdate : MonoBehaviour {
 								foreach (VisualRotate result in targetlist) {
 									Destroy (result.gameObject);
 								}
-								GameObject cc = Instantiate (fx [8], cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform.position, Quaternion.identity);
-								cc.transform.parent = cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform;
-								cc.transform.Translate (-0.02f, 0.012f, -2f);
-								cc.layer = 9 + turn;
+								GameObject glowFx = Instantiate (fx [8], cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform.position, Quaternion.identity);
+								glowFx.transform.parent = cardObj [controlX + (turn * 10), controlY + (turn * 6)].transform;
+								glowFx.transform.Translate (-0.02f, 0.012f, -2f);
+								glowFx.layer = 9 + turn;
 								if (mData.difficulty == 3) {
-									GameObject cd = Instantiate (fx [9], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity);
-									cd.transform.parent = cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform;
-									cd.transform.Translate (-0.02f, 0.012f, -6f);
-									cd.layer = 9 + opponent;
-									GameObject ce = Instantiate (fx [0], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity);
-									ce.transform.parent = cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform;
-									ce.transform.Translate (-0.02f, 0.012f, -2f);
-									ce.layer = 9 + opponent;
+									GameObject glowFx2 = Instantiate (fx [9], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity);
+									glowFx2.transform.parent = cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform;
+									glowFx2.transform.Translate (-0.02f, 0.012f, -6f);
+									glowFx2.layer = 9 + opponent;
+									GameObject glowFx3 = Instantiate (fx [0], cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform.position, Quaternion.identity);
+									glowFx3.transform.parent = cardObj [controlX + (opponent * 10), controlY + (opponent * 6)].transform;
+									glowFx3.transform.Translate (-0.02f, 0.012f, -2f);
+									glowFx3.layer = 9 + opponent;
 								}
 							}
 							tempx = -1;
@@ -1344,12 +1344,12 @@ public class BattleUpdate : MonoBehaviour {
 							}
 							statusControl [turn] = false;
 							if (mData.ruleSet == 2 && cardType [tempx, tempy] == 3) {
-								GameObject ff = Object.Instantiate (fx [4], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity);
-								ff.transform.parent = cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform;
-								ff.transform.Translate (-0.02f, 0.012f, -2f);
-								GameObject cg = Object.Instantiate (fx [10], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity);
-								cg.transform.parent = cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform;
-								cg.transform.Translate (-0.02f, 0.012f, -2f);
+								GameObject fxObj = Object.Instantiate (fx [4], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj.transform.parent = cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform;
+								fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+								GameObject fxObj2 = Object.Instantiate (fx [10], cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj2.transform.parent = cardObj [tempx + (turn * 10), tempy + (turn * 6)].transform;
+								fxObj2.transform.Translate (-0.02f, 0.012f, -2f);
 								cardKnow [tempx, tempy].star [opponent] = true;
 							}
 						}
@@ -1912,12 +1912,12 @@ public class BattleUpdate : MonoBehaviour {
 					didReact1 = true;
 				}
 				if (statusControl [opponent] == true && controlX > -1 && placedVortex == false) {
-					GameObject cd = Instantiate (fx [9], cardObj [controlX, controlY].transform.position, Quaternion.identity);
-					cd.transform.parent = cardObj [controlX, controlY].transform;
-					cd.transform.Translate (-0.02f, 0.012f, -6f);
-					GameObject ce = Instantiate (fx [0], cardObj [controlX, controlY].transform.position, Quaternion.identity);
-					ce.transform.parent = cardObj [controlX, controlY].transform;
-					ce.transform.Translate (-0.02f, 0.012f, -2f);
+					GameObject fxObj = Instantiate (fx [9], cardObj [controlX, controlY].transform.position, Quaternion.identity);
+					fxObj.transform.parent = cardObj [controlX, controlY].transform;
+					fxObj.transform.Translate (-0.02f, 0.012f, -6f);
+					GameObject fxObj2 = Instantiate (fx [0], cardObj [controlX, controlY].transform.position, Quaternion.identity);
+					fxObj2.transform.parent = cardObj [controlX, controlY].transform;
+					fxObj2.transform.Translate (-0.02f, 0.012f, -2f);
 					placedVortex = true;
 				}
 				if (aiPickedCard == true && reactTime < 1 && aiCardX > -1 && aiCardY > -1 && cardOwner [aiCardX, aiCardY] == -1) {
@@ -1926,13 +1926,13 @@ public class BattleUpdate : MonoBehaviour {
 						if (cardColor [aiCardX, aiCardY] == 1) {
 							tempx += 5;
 						}
-						GameObject cc = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity);
-						cc.transform.parent = cardFolder.transform.root;
-						cc.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-						cc.transform.position = new Vector3 (aiCardX * 1.6f, aiCardY * -2.1f, 0f);
+						GameObject aiCard = Object.Instantiate (cardPrefab [tempx], cardFolder.transform.position, Quaternion.identity);
+						aiCard.transform.parent = cardFolder.transform.root;
+						aiCard.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+						aiCard.transform.position = new Vector3 (aiCardX * 1.6f, aiCardY * -2.1f, 0f);
 						if (mData.ruleSet == 4) {
-							cc.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
-							cc.transform.position = new Vector3 (aiCardX * 1.4f, aiCardY * -1.7f, 0f);
+							aiCard.transform.localScale = new Vector3 (0.9f, 0.8f, 0.8f);
+							aiCard.transform.position = new Vector3 (aiCardX * 1.4f, aiCardY * -1.7f, 0f);
 						}
 						cardKnow [aiCardX, aiCardY].sense [turn] = playerSense [turn];	
 						if (cardType [aiCardX, aiCardY] == 1) {
@@ -1945,26 +1945,26 @@ public class BattleUpdate : MonoBehaviour {
 							cardKnow [aiCardX, aiCardY].star [turn] = true;
 						}
 						if (mData.noColor [0] == false && mData.ruleSet > 0) {
-							Renderer renderComponent = cc.GetComponentInChildren<Renderer> ();
+							Renderer renderComponent = aiCard.GetComponentInChildren<Renderer> ();
 							if (renderComponent != null) {
 								renderComponent.material = cardMat [2 + mData.ruleSet];
 							}
 						}
 						if (mData.noColor [0] == true) {
-							Renderer renderComponent = cc.GetComponentInChildren<Renderer> ();
+							Renderer renderComponent = aiCard.GetComponentInChildren<Renderer> ();
 							if (renderComponent != null) {
 								renderComponent.material = cardMat [1];
 							}
 						}
 						UnityEngine.Object.Destroy (cardObj [aiCardX, aiCardY]);
-						cardObj [aiCardX, aiCardY] = cc;						
+						cardObj [aiCardX, aiCardY] = aiCard;						
 						if (mData.ruleSet == 2 && cardType [aiCardX, aiCardY] == 3) {
-							GameObject ff = Object.Instantiate (fx [4], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity);
-							ff.transform.parent = cardObj [aiCardX, aiCardY].transform;
-							ff.transform.Translate (-0.02f, 0.012f, -2f);
-							GameObject cg = Object.Instantiate (fx [10], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity);
-							cg.transform.parent = cardObj [aiCardX, aiCardY].transform;
-							cg.transform.Translate (-0.02f, 0.012f, -2f);
+							GameObject fxObj = Object.Instantiate (fx [4], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity);
+							fxObj.transform.parent = cardObj [aiCardX, aiCardY].transform;
+							fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+							GameObject fxObj2 = Object.Instantiate (fx [10], cardObj [aiCardX, aiCardY].transform.position, Quaternion.identity);
+							fxObj2.transform.parent = cardObj [aiCardX, aiCardY].transform;
+							fxObj2.transform.Translate (-0.02f, 0.012f, -2f);
 						}
 						lastDrawX = aiCardX;
 						lastDrawY = aiCardY;
@@ -2025,15 +2025,15 @@ public class BattleUpdate : MonoBehaviour {
 					for (int i = 0; i < boardY; i++) {
 						for (int j = 0; j < boardX; j++) {
 							if (cardType [j, i] == 1 && cardOwner [j, i] == tempx) {
-								GameObject fi = Object.Instantiate (fx [0], transform.position, Quaternion.identity);
-								fi.transform.parent = transform.root;
+								GameObject fxObj = Object.Instantiate (fx [0], transform.position, Quaternion.identity);
+								fxObj.transform.parent = transform.root;
 								if (mData.difficulty != 3) {
-									fi.transform.position = cardObj [j, i].transform.position;
+									fxObj.transform.position = cardObj [j, i].transform.position;
 								}
 								if (mData.difficulty == 3) {
-									fi.transform.position = cardObj [j + (turn * 10), i + (turn * 6)].transform.position;
+									fxObj.transform.position = cardObj [j + (turn * 10), i + (turn * 6)].transform.position;
 								}
-								fi.transform.Translate (0f, 0f, -1f);
+								fxObj.transform.Translate (0f, 0f, -1f);
 							}
 						}
 					}
@@ -2079,10 +2079,10 @@ public class BattleUpdate : MonoBehaviour {
 								if (restrictX + j > -1 && restrictX + j < boardX && restrictY + i > -1 && restrictY + i < boardY && cardOwner [restrictX + j, restrictY + i] == -1) {
 									tempx++;
 									if (opponent == 0 || mData.difficulty == 3) {
-										GameObject fi = Object.Instantiate (fx [12], cardObj [restrictX + j + (opponent * 10), restrictY + i + (opponent * 6)].transform.position, Quaternion.identity);
-										fi.transform.parent = restrictFx.transform;
-										fi.transform.Translate (-0.02f, 0.012f, -2f);
-										fi.layer = 9 + opponent;
+										GameObject restrictFx2 = Object.Instantiate (fx [12], cardObj [restrictX + j + (opponent * 10), restrictY + i + (opponent * 6)].transform.position, Quaternion.identity);
+										restrictFx2.transform.parent = restrictFx.transform;
+										restrictFx2.transform.Translate (-0.02f, 0.012f, -2f);
+										restrictFx2.layer = 9 + opponent;
 									}
 									cardKnow [restrictX + j, restrictY + i].restrictAllow [opponent] = true;
 								}
@@ -2163,13 +2163,13 @@ public class BattleUpdate : MonoBehaviour {
 				if (winType == 1) {
 					tempx = 2;
 				}
-				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + tempx], transform.position, Quaternion.identity);
-				cd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-				cd.transform.position = new Vector3 (0.3f, -3.1f, -10f);
-				cd.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
-				Animation anim = cd.GetComponentInChildren<Animation> ();
+				GameObject winCard = Object.Instantiate (cardPrefab [(winner * 5) + tempx], transform.position, Quaternion.identity);
+				winCard.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+				winCard.transform.position = new Vector3 (0.3f, -3.1f, -10f);
+				winCard.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
+				Animation anim = winCard.GetComponentInChildren<Animation> ();
 				if (mData.ruleSet > 0) {
-					Renderer renderComponent = cd.GetComponentInChildren<Renderer> ();
+					Renderer renderComponent = winCard.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [2 + mData.ruleSet];
 					}
@@ -2184,13 +2184,13 @@ public class BattleUpdate : MonoBehaviour {
 				}
 			}
 			if (turnWait == 180 && winnerStars > 0) {
-				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity);
-				cd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-				cd.transform.position = new Vector3 (3.2f, -3.1f, -10f);
-				cd.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
-				Animation anim = cd.GetComponentInChildren<Animation> ();
+				GameObject starCard = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity);
+				starCard.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+				starCard.transform.position = new Vector3 (3.2f, -3.1f, -10f);
+				starCard.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
+				Animation anim = starCard.GetComponentInChildren<Animation> ();
 				if (mData.ruleSet > 0) {
-					Renderer renderComponent = cd.GetComponentInChildren<Renderer> ();
+					Renderer renderComponent = starCard.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [2 + mData.ruleSet];
 					}
@@ -2206,13 +2206,13 @@ public class BattleUpdate : MonoBehaviour {
 				}
 			}
 			if (turnWait == 172 && winnerStars > 1) {
-				GameObject cd = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity);
-				cd.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
-				cd.transform.position = new Vector3 (4.6f, -3.1f, -10.2f);
-				cd.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
-				Animation anim = cd.GetComponentInChildren<Animation> ();
+				GameObject starCard = Object.Instantiate (cardPrefab [(winner * 5) + 3], transform.position, Quaternion.identity);
+				starCard.transform.localEulerAngles = new Vector3 (270f, 0f, 0f);
+				starCard.transform.position = new Vector3 (4.6f, -3.1f, -10.2f);
+				starCard.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
+				Animation anim = starCard.GetComponentInChildren<Animation> ();
 				if (mData.ruleSet > 0) {
-					Renderer renderComponent = cd.GetComponentInChildren<Renderer> ();
+					Renderer renderComponent = starCard.GetComponentInChildren<Renderer> ();
 					if (renderComponent != null) {
 						renderComponent.material = cardMat [2 + mData.ruleSet];
 					}
@@ -2478,10 +2478,10 @@ public class BattleUpdate : MonoBehaviour {
 						if (cardListMax > 0) {
 							tempx = Random.Range (0, cardListMax);
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [1], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
-								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
-								ff.layer = 9 + turn;
-								ff.transform.Translate (0f, -0.2f, -1f);
+								GameObject fxObj = Object.Instantiate (fx [1], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
+								fxObj.layer = 9 + turn;
+								fxObj.transform.Translate (0f, -0.2f, -1f);
 							}
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].safe [turn] = true;
 						}
@@ -2509,10 +2509,10 @@ public class BattleUpdate : MonoBehaviour {
 							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].fruit [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [2], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
-								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
-								ff.transform.Translate (-0.02f, 0.012f, -2f);
-								ff.layer = 9 + turn;
+								GameObject fxObj = Object.Instantiate (fx [2], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
+								fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+								fxObj.layer = 9 + turn;
 							}
 						}
 					}
@@ -2537,10 +2537,10 @@ public class BattleUpdate : MonoBehaviour {
 							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].skull [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [3], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
-								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
-								ff.transform.Translate (-0.02f, 0.012f, -2f);
-								ff.layer = 9 + turn;
+								GameObject fxObj = Object.Instantiate (fx [3], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
+								fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+								fxObj.layer = 9 + turn;
 							}
 						}
 					}
@@ -2567,10 +2567,10 @@ public class BattleUpdate : MonoBehaviour {
 							tempx = Random.Range (0, cardListMax);
 							cardKnow [cardList [tempx, 0], cardList [tempx, 1]].star [turn] = true;
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [4], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
-								ff.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
-								ff.transform.Translate (-0.02f, 0.012f, -2f);
-								ff.layer = 9 + turn;
+								GameObject fxObj = Object.Instantiate (fx [4], cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj.transform.parent = cardObj [cardList [tempx, 0] + (turn * 10), cardList [tempx, 1] + (turn * 6)].transform;
+								fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+								fxObj.layer = 9 + turn;
 							}
 						}
 					}
@@ -2584,15 +2584,15 @@ public class BattleUpdate : MonoBehaviour {
 				for (int i = 0; i < sp.effect.Length; i++) {
 					if (sp.effect [i] == SpecialData.Effect.peekLatest && lastDrawX > -1 && lastDrawY > -1) {
 						if (turn == 0 || mData.difficulty == 3) {
-							GameObject ff = Object.Instantiate (fx [7], cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform.position, Quaternion.identity);
-							ff.transform.parent = cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform;
-							ff.transform.Translate (-0.02f, 0.012f, -2f);
+							GameObject fxObj = Object.Instantiate (fx [7], cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform.position, Quaternion.identity);
+							fxObj.transform.parent = cardObj [lastDrawX + (turn * 10), lastDrawY + (turn * 6)].transform;
+							fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 							showHints (turn, lastDrawX, lastDrawY, 0, true);
 						}
 						if (turn == 1 && mData.difficulty < 3) {
-							GameObject ff = Object.Instantiate (fx [7], cardObj [lastDrawX, lastDrawY].transform.position, Quaternion.identity);
-							ff.transform.parent = cardObj [lastDrawX, lastDrawY].transform;
-							ff.transform.Translate (-0.02f, 0.012f, -2f);
+							GameObject fxObj = Object.Instantiate (fx [7], cardObj [lastDrawX, lastDrawY].transform.position, Quaternion.identity);
+							fxObj.transform.parent = cardObj [lastDrawX, lastDrawY].transform;
+							fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 						}
 						cardKnow [lastDrawX, lastDrawY].sense [turn] = 0;														
 						if (cardType [lastDrawX, lastDrawY] == 1) {
@@ -2610,9 +2610,9 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardOwner [k, j] == opponent) {
 									if (turn == 0 || mData.difficulty == 3) {
-										GameObject ff = Object.Instantiate (fx [7], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
-										ff.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
-										ff.transform.Translate (-0.02f, 0.012f, -2f);
+										GameObject fxObj = Object.Instantiate (fx [7], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
+										fxObj.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
+										fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 										showHints (turn, k, j, 0, true);
 									}
 									cardKnow [k, j].sense [turn] = 0;
@@ -2634,9 +2634,9 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardOwner [k, j] == turn) {
 									if (opponent == 0 || mData.difficulty == 3) {
-										GameObject ff = Object.Instantiate (fx [7], cardObj [k + (opponent * 10), j + (opponent * 6)].transform.position, Quaternion.identity);
-										ff.transform.parent = cardObj [k + (opponent * 10), j + (opponent * 6)].transform;
-										ff.transform.Translate (-0.02f, 0.012f, -2f);
+										GameObject fxObj = Object.Instantiate (fx [7], cardObj [k + (opponent * 10), j + (opponent * 6)].transform.position, Quaternion.identity);
+										fxObj.transform.parent = cardObj [k + (opponent * 10), j + (opponent * 6)].transform;
+										fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 										showHints (opponent, k, j, 0, true);
 									}
 									cardKnow [k, j].sense [opponent] = 0;
@@ -2658,10 +2658,10 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardType [k, j] == 2 || cardType [k, j] == 1) {
 									if (turn == 0 || mData.difficulty == 3) {
-										GameObject ff = Object.Instantiate (fx [5], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
-										ff.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
-										ff.transform.Translate (-0.02f, 0.012f, -2f);
-										ff.layer = 9 + turn;
+										GameObject fxObj = Object.Instantiate (fx [5], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
+										fxObj.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
+										fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+										fxObj.layer = 9 + turn;
 									}
 									cardKnow [k, j].deathRisk [turn] = true;
 								}
@@ -2671,17 +2671,17 @@ public class BattleUpdate : MonoBehaviour {
 					if (sp.effect [i] == SpecialData.Effect.senseGrave) {
 						if (graveX > -1 && graveY > -1) {
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [6], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity);
-								ff.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
-								ff.transform.Translate (-0.02f, 0.012f, -2f);
-								ff.layer = 9 + turn;
+								GameObject fxObj = Object.Instantiate (fx [6], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity);
+								fxObj.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
+								fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+								fxObj.layer = 9 + turn;
 							}
 							if (cardType [graveX, graveY] > -1 && cardType [graveX, graveY] < 4) {
 								if (turn == 0 || mData.difficulty == 3) {
-									GameObject ff = Object.Instantiate (fx [1 + cardType [graveX, graveY]], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity);
-									ff.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
-									ff.transform.Translate (-0.02f, 0.012f, -2f);
-									ff.layer = 9 + turn;
+									GameObject fxObj2 = Object.Instantiate (fx [1 + cardType [graveX, graveY]], cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform.position, Quaternion.identity);
+									fxObj2.transform.parent = cardObj [graveX + (turn * 10), graveY + (turn * 6)].transform;
+									fxObj2.transform.Translate (-0.02f, 0.012f, -2f);
+									fxObj2.layer = 9 + turn;
 								}
 								if (cardType [graveX, graveY] == 0) {
 									cardKnow [graveX, graveY].safe [turn] = true;
@@ -2757,10 +2757,10 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (mData.difficulty == 3 || turn == 0) {
 									if (cardOwner [k, j] == -1) {
-										GameObject cd = Object.Instantiate (battleGui [11], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
-										cd.transform.parent = battleGui [10].transform;
-										cd.transform.Translate (-0.02f, 0.012f, -3f);
-										cd.layer = 9 + turn;
+										GameObject control = Object.Instantiate (battleGui [11], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
+										control.transform.parent = battleGui [10].transform;
+										control.transform.Translate (-0.02f, 0.012f, -3f);
+										control.layer = 9 + turn;
 									}
 								}
 							}
@@ -2818,15 +2818,15 @@ public class BattleUpdate : MonoBehaviour {
 					if (sp.effect [i] == SpecialData.Effect.fruitRow) {
 						if (knowFruitRow [turn] == false) {
 							if (turn == 0 || mData.difficulty == 3) {
-								GameObject ff = Object.Instantiate (fx [11], cardObj [0 + (turn * 10), bestFruitRow + (turn * 6)].transform.position, Quaternion.identity);
+								GameObject fxObj = Object.Instantiate (fx [11], cardObj [0 + (turn * 10), bestFruitRow + (turn * 6)].transform.position, Quaternion.identity);
 								if (turn == 0) {
-									ff.transform.parent = cardFolder.transform;
+									fxObj.transform.parent = cardFolder.transform;
 								}
 								if (turn == 1) {
-									ff.transform.parent = cardFolder2.transform;
+									fxObj.transform.parent = cardFolder2.transform;
 								}
-								ff.transform.Translate (6f, 0.012f, 4f);
-								ff.layer = 9 + turn;
+								fxObj.transform.Translate (6f, 0.012f, 4f);
+								fxObj.layer = 9 + turn;
 							}
 						}
 						knowFruitRow [turn] = true;
@@ -2836,10 +2836,10 @@ public class BattleUpdate : MonoBehaviour {
 							for (int k = 0; k < boardX; k++) {
 								if (cardFruitsNear [k, j] > 2 && cardType [k, j] == 0) {
 									if (mData.difficulty == 3 || turn == 0) {
-										GameObject ff = Object.Instantiate (fx [14], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
-										ff.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
-										ff.transform.Translate (-0.02f, 0.012f, -2f);
-										ff.layer = 9 + turn;
+										GameObject fxObj = Object.Instantiate (fx [14], cardObj [k + (turn * 10), j + (turn * 6)].transform.position, Quaternion.identity);
+										fxObj.transform.parent = cardObj [k + (turn * 10), j + (turn * 6)].transform;
+										fxObj.transform.Translate (-0.02f, 0.012f, -2f);
+										fxObj.layer = 9 + turn;
 									}
 									cardKnow [k, j].safe [turn] = true;
 									cardKnow [k, j].sugar [turn] = true;
@@ -3161,76 +3161,76 @@ public class BattleUpdate : MonoBehaviour {
 		if (cardType [x, y] == 0 && sense == 0) {
 			if (p == 0 || mData.difficulty == 3) {
 				if (cardFruitsNear [x, y] > 0) {
-					GameObject ss = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-					ss.layer = 9 + p;
-					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-						ss.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+					GameObject senseObj = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+					senseObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+					senseObj.layer = 9 + p;
+					if (senseObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+						senseObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 					}
-					ss.transform.localPosition = new Vector3 (-0.26f, 0f, 0.55f);
-					ss.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
+					senseObj.transform.localPosition = new Vector3 (-0.26f, 0f, 0.55f);
+					senseObj.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 					if (mData.ruleSet == 4) {
-						ss.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
+						senseObj.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
 					}
 					if (faint == true) {
-						Renderer renderComponent = ss.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = senseObj.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [2];
 						}
 					}
 				}
 				if (cardFruitsNear [x, y] > 1) {
-					GameObject ss = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-					ss.layer = 9 + p;
-					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-						ss.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+					GameObject senseObj = Object.Instantiate (sensePrefab [0], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+					senseObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+					senseObj.layer = 9 + p;
+					if (senseObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+						senseObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 					}
-					ss.transform.localPosition = new Vector3 (0.26f, 0f, 0.55f);
-					ss.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
+					senseObj.transform.localPosition = new Vector3 (0.26f, 0f, 0.55f);
+					senseObj.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 					if (mData.ruleSet == 4) {
-						ss.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
+						senseObj.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
 					}
 					if (faint == true) {
-						Renderer renderComponent = ss.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = senseObj.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [2];
 						}
 					}
 				}
 				if (cardSkullsNear [x, y] > 0) {
-					GameObject ss = Object.Instantiate (sensePrefab [1], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-					ss.layer = 9 + p;
-					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-						ss.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+					GameObject senseObj = Object.Instantiate (sensePrefab [1], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+					senseObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+					senseObj.layer = 9 + p;
+					if (senseObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+						senseObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 					}
-					ss.transform.localPosition = new Vector3 (0f, 0f, -0.5f);
-					ss.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
+					senseObj.transform.localPosition = new Vector3 (0f, 0f, -0.5f);
+					senseObj.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 					if (mData.ruleSet == 4) {
-						ss.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
+						senseObj.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
 					}
 					if (faint == true) {
-						Renderer renderComponent = ss.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = senseObj.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [2];
 						}
 					}
 				}
 				if (cardStarsNear [x, y] > 0) {
-					GameObject ss = Object.Instantiate (sensePrefab [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-					ss.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-					ss.layer = 9 + p;
-					if (ss.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-						ss.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+					GameObject senseObj = Object.Instantiate (sensePrefab [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+					senseObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+					senseObj.layer = 9 + p;
+					if (senseObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+						senseObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 					}
-					ss.transform.localPosition = new Vector3 (0f, 0f, 0.05f);
-					ss.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
+					senseObj.transform.localPosition = new Vector3 (0f, 0f, 0.05f);
+					senseObj.transform.localEulerAngles = new Vector3 (0f, 0f, 0f);
 					if (mData.ruleSet == 4) {
-						ss.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
+						senseObj.transform.localScale = new Vector3 (0.95f, 0.95f, 0.95f);
 					}
 					if (faint == true) {
-						Renderer renderComponent = ss.GetComponentInChildren<Renderer> ();
+						Renderer renderComponent = senseObj.GetComponentInChildren<Renderer> ();
 						if (renderComponent != null) {
 							renderComponent.material = cardMat [2];
 						}
@@ -3241,37 +3241,37 @@ public class BattleUpdate : MonoBehaviour {
 		}
 		if (faint == true && cardType [x, y] == 1) {
 			if (p == 0 || mData.difficulty == 3) {
-				GameObject ff = Object.Instantiate (fx [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-				ff.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-				ff.layer = 9 + p;
-				if (ff.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-					ff.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+				GameObject fxObj = Object.Instantiate (fx [2], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+				fxObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+				fxObj.layer = 9 + p;
+				if (fxObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+					fxObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 				}
-				ff.transform.Translate (-0.02f, 0.012f, -2f);
+				fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 			}
 			cardKnow [x, y].fruit [p] = true;
 		}
 		if (faint == true && cardType [x, y] == 2) {
 			if (p == 0 || mData.difficulty == 3) {
-				GameObject ff = Object.Instantiate (fx [3], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-				ff.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-				ff.layer = 9 + p;
-				if (ff.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-					ff.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+				GameObject fxObj = Object.Instantiate (fx [3], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+				fxObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+				fxObj.layer = 9 + p;
+				if (fxObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+					fxObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 				}
-				ff.transform.Translate (-0.02f, 0.012f, -2f);
+				fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 			}
 			cardKnow [x, y].skull [p] = true;
 		}
 		if (faint == true && cardType [x, y] == 3) {
 			if (p == 0 || mData.difficulty == 3) {
-				GameObject ff = Object.Instantiate (fx [4], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
-				ff.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
-				ff.layer = 9 + p;
-				if (ff.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
-					ff.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
+				GameObject fxObj = Object.Instantiate (fx [4], cardObj [x + (p * 10), y + (p * 6)].transform.position, Quaternion.identity);
+				fxObj.transform.parent = cardObj [x + (p * 10), y + (p * 6)].transform;
+				fxObj.layer = 9 + p;
+				if (fxObj.GetComponentInChildren<SkinnedMeshRenderer> () != null) {
+					fxObj.GetComponentInChildren<SkinnedMeshRenderer> ().gameObject.layer = 9 + p;
 				}
-				ff.transform.Translate (-0.02f, 0.012f, -2f);
+				fxObj.transform.Translate (-0.02f, 0.012f, -2f);
 			}
 			cardKnow [x, y].star [p] = true;
 		}
