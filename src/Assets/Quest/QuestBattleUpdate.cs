@@ -160,7 +160,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 	float specialScale;
 	float specialPan;
 
-	SpecialGfx sPrefab;
+	SpecialGfx specialGfx;
 	SpecialData sp;
 
 	ParticleSystem[] fxlist;
@@ -2484,12 +2484,12 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 			if(specialTime == defaultSpecialTime-1){
 				
-				sPrefab = Instantiate(specialPrefab,new Vector3(100,100,100),Quaternion.identity);
-				if(sPrefab == null){
+				specialGfx = Instantiate(specialPrefab,new Vector3(100,100,100),Quaternion.identity);
+				if(specialGfx == null){
 					specialTime = 0;
 				}
-				sPrefab.textTitle.Write(sp.name,1f);
-				sPrefab.textDesc.Write(sp.description,1f);
+				specialGfx.textTitle.Write(sp.name,1f);
+				specialGfx.textDesc.Write(sp.description,1f);
 
 				if(delayTime>0){
 					specialTime = defaultSpecialTime - 10;
@@ -2508,9 +2508,9 @@ public class QuestBattleUpdate : MonoBehaviour {
 				specialPan = 5.6f;
 				specialScale = 1.2f;
 
-				if(sPrefab != null){
-					sPrefab.transform.position = new Vector3(specialPan,-2.6f,0f);
-					sPrefab.transform.localScale = new Vector3(specialScale,specialScale,specialScale);
+				if(specialGfx != null){
+					specialGfx.transform.position = new Vector3(specialPan,-2.6f,0f);
+					specialGfx.transform.localScale = new Vector3(specialScale,specialScale,specialScale);
 				}
 
 				screenShake = 8;
@@ -2523,7 +2523,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 				if(specialScale<1){
 					specialScale = 1f;
 				}
-				sPrefab.transform.localScale = new Vector3(specialScale,specialScale,specialScale);
+				specialGfx.transform.localScale = new Vector3(specialScale,specialScale,specialScale);
 			}
 
 			
@@ -2537,7 +2537,7 @@ public class QuestBattleUpdate : MonoBehaviour {
 
 				scoreDigit[6+turn].SetGfxFrame(mData.battleSprite[turn]*2,false,false,true);
 
-				Destroy(sPrefab.gameObject);
+				Destroy(specialGfx.gameObject);
 				screenFlash = 6;
 			}
 

@@ -143,7 +143,7 @@ public class BattleUpdate : MonoBehaviour {
 	private bool aiHaunt;
 	private bool splitScreen;
 
-	private SpecialGfx sPrefab;
+	private SpecialGfx specialGfx;
 	private SpecialData sp;
 	private KnownInfo [,] cardKnow = new KnownInfo[10,6];
 	private ParticleSystem [] fxlist;
@@ -2328,12 +2328,12 @@ public class BattleUpdate : MonoBehaviour {
 			if (sp.big == true) {
 				if (specialTime == defaultSpecialTime - 1) {
 					charMat [2].mainTexture = Resources.Load ("Special/" + bData.character [mData.chara [specialTurn]].gfxName + "_special") as Texture;
-					sPrefab = Object.Instantiate (bData.character [mData.chara [specialTurn]].specialPrefab, new Vector3 (100f, 100f, 100f), Quaternion.identity);
-					if (sPrefab == null) {
+					specialGfx = Object.Instantiate (bData.character [mData.chara [specialTurn]].specialPrefab, new Vector3 (100f, 100f, 100f), Quaternion.identity);
+					if (specialGfx == null) {
 						specialTime = 0;
 					} else {
-						sPrefab.textTitle.Write (sp.name, 1f);
-						sPrefab.textDesc.Write (sp.description, 1f);
+						specialGfx.textTitle.Write (sp.name, 1f);
+						specialGfx.textDesc.Write (sp.description, 1f);
 					}
 					if (delayTime > 0) {
 						specialTime = defaultSpecialTime - 10;
@@ -2342,9 +2342,9 @@ public class BattleUpdate : MonoBehaviour {
 				if (specialTime == defaultSpecialTime - 10) {
 					specialPan = 5.6f;
 					specialScale = 1.2f;
-					if (sPrefab != null) {
-						sPrefab.transform.position = new Vector3 (specialPan, -2.6f, 0f);
-						sPrefab.transform.localScale = new Vector3 (specialScale, specialScale, specialScale);
+					if (specialGfx != null) {
+						specialGfx.transform.position = new Vector3 (specialPan, -2.6f, 0f);
+						specialGfx.transform.localScale = new Vector3 (specialScale, specialScale, specialScale);
 					}
 					screenShake = 8;
 					screenFlash = 6;
@@ -2354,13 +2354,13 @@ public class BattleUpdate : MonoBehaviour {
 					if (specialScale < 1f) {
 						specialScale = 1f;
 					}
-					sPrefab.transform.localScale = new Vector3 (specialScale, specialScale, specialScale);
+					specialGfx.transform.localScale = new Vector3 (specialScale, specialScale, specialScale);
 				}
 				if (specialTime == 40) {
 					specialTime = 30;
 				}
 				if (specialTime == 30) {
-					Object.Destroy (sPrefab.gameObject);
+					Object.Destroy (specialGfx.gameObject);
 					screenFlash = 6;
 				}
 			}
